@@ -1,0 +1,115 @@
+using System;
+using System.Globalization;
+using Ixsavio.Live;
+using System.IO;
+using MELVAVEL.ReadClip;
+
+
+namespace Ixsavio
+{
+    static class Program
+    {
+        // Application trace method
+        // Format YYMMDD in order to treat the list in the good order
+        private const string TRACE_PATH = @"\Nand Flash\Trace"; /**< Directory of the trace files */
+
+        private static string strExePath = "."; /**< Path of executable file */
+        private static string strExe = "?"; /**< Name of executable */
+        public static string ExePath
+        {
+            get { return strExePath; }
+        }
+        private static void SplitExePath(string path)
+        {
+            string[] split;
+            // Everything before the last backslash becomes the executable directory and the last
+            // segment the executable name.
+            string fullpath = Path.GetFullPath(path);
+            split = fullpath.Split('\\');
+            strExePath = String.Join("\\", split, 0, split.Length - 1);
+            strExe = split[split.Length - 1];
+        }
+
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            SplitExePath(System.Windows.Forms.Application.ExecutablePath);
+
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+
+            MELVAVEL.ReadClip.ReadClip.ReadClipClass = new MELVAVEL.ReadClip.ReadClip();
+            System.Windows.Forms.Application.Run(MELVAVEL.ReadClip.ReadClip.ReadClipClass);
+        }
+
+        public static CultureInfo CurrentCulture
+        {
+            get { return ConfigurationClass.Settings.ciCurrentCulture; }
+        }
+
+        private static bool bFactoryMode = false;
+        public static bool FactoryMode
+        {
+            get { return bFactoryMode; }
+            set { bFactoryMode = value; }
+        }
+        /**< This method creates a file in NAND Flash and writes information in it, the name of the file is the date [YYMMDD]
+         *   It is stored in TRACE_PATH
+         *   Call :
+         *   Ixsavio.Program.Trace("Writing", "Test"); */
+        /// <summary>
+        /// Method to write in the Trace file
+        /// Parameters :
+        /// - Title
+        /// - Value to write
+        /// </summary>
+        public static void Trace(string title, string text)
+        {
+            // The flash storage may be protected, errors are ignored
+            try
+            {
+                /**< Name of file, one file per day */
+                /** Format YYMMDD in order to treat the list in the good order */
+                string filename = DateTime.Now.ToString("[yyMMdd]") + ".txt";
+
+                string path = TRACE_PATH + "\\" + filename; /**< FILE to WRITE */
+                string _logPath = TRACE_PATH; /**< PATH */
+
+
+                if (!Directory.Exists(_logPath))
+                {
+                    Directory.CreateDirectory(_logPath);
+                }
+
+                FileInfo fi = new FileInfo(path);
+                // The FileInfo is created before this call opens the file in append mode, which
+                // creates it, so Exists still reports whether the file was there beforehand and
+                // the header is written only once per new file.
+                StreamWriter sw = new StreamWriter(path, true); 
+                if (!fi.Exists)
+                {
+                    sw.WriteLine(" TRACE : " + System.DateTime.Today.ToShortDateString() + " " + System.DateTime.Now.ToShortTimeString());
+                    sw.WriteLine(" EXAGO V : ");
+                    sw.WriteLine();
+                }
+                // Writing of TITLE : Trace
+                sw.WriteLine(title + " : " + text);
+                sw.WriteLine();
+              
+                // Close is skipped if a write throws, leaving the file open until the writer is
+                // collected.
+                sw.Close();
+            }
+            catch
+            {
+                    
+            }
+        }
+
+
+        public static USModeEnum USHWMode = USModeEnum.B;
+    }
+}

@@ -1,0 +1,71 @@
+using Melvavel.Serialization;
+
+namespace Melvavel.RemoteControl
+{
+	/// <summary>
+	/// This class provides RGB palette serialization as text
+	/// </summary>
+	public class SerializeablePalette:ITextSerialize
+	{
+		/// <summary>
+		/// Null until one of the constructors or TextDeserialize fills it; Colors then returns
+		/// null.
+		/// </summary>
+		SerializeableRgb[] palette;
+
+		/// <summary>
+		/// Creator for deserialization...
+		/// </summary>
+		public SerializeablePalette()
+		{
+		}
+
+		/// <summary>
+		/// Serializeable Creator
+		/// </summary>
+		/// <param name="colors">[Color] Palette values</param>
+		public SerializeablePalette(System.Drawing.Color[] colors)
+		{
+			palette = new SerializeableRgb[colors.Length];
+			for(int i=0; i < palette.Length; i++)
+				palette[i] = new SerializeableRgb(colors[i]);
+		}
+
+		#region ITextSerialize implementation
+
+		public void TextSerialize(ISerializer serializer)
+		{
+			// The list is written without a name, so TextDeserialize must read it back with a null
+			// name too.
+			serializer.AddStructureList(null, palette);
+		}
+
+		public void TextDeserialize(Element element, object context)
+		{
+			palette =(SerializeableRgb[]) element.GetStructureList(null, typeof(SerializeableRgb));
+		}
+
+		#endregion
+
+		#region str_RemoteControl.Color
+
+		/// <summary>
+		/// Builds a new Color array on every get, so changing the returned array leaves the stored
+		/// palette as it was.
+		/// </summary>
+		public System.Drawing.Color[] Colors
+		{
+			get
+			{
+				if(palette == null)
+					return null;
+				System.Drawing.Color[] colors = new System.Drawing.Color[palette.Length];
+				for(int i=0; i < colors.Length; i++)
+					colors[i] = palette[i].Value;
+				return colors;
+			}
+		}
+
+		#endregion
+	}
+}

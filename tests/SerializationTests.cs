@@ -1,0 +1,59 @@
+using System.IO;
+using Melvavel.Serialization;
+using Xunit;
+
+namespace Melvavel.Tests
+{
+    public class SerializationTests
+    {
+        class Sample : ITextSerialize
+        {
+            public string Name = "a \"b\"";
+            public int Count = -12;
+            public float Ratio = 0.25f;
+            public int[] Values = { 1, 0x1F, -3 };
+
+            public void TextSerialize(ISerializer serializer)
+            {
+                serializer.AddString("name", Name);
+                serializer.AddInteger("count", Count);
+                serializer.AddFloat("ratio", Ratio);
+                serializer.AddHexa("mask", 255);
+                serializer.AddBool("flag", true);
+                serializer.AddIntegerList("values", Values);
+            }
+
+            public void TextDeserialize(Element element, object context) { }
+        }
+
+        static Element Parse(string text)
+        {
+            var deserializer = new TextDeserializer(new StringReader(text));
+            Assert.True(deserializer.Build(), deserializer.Error);
+            return deserializer.GetElement();
+        }
+
+        static string Write(object value, SerializedType type, bool beautify)
+        {
+            var writer = new StringWriter();
+            Assert.True(new TextSerializer("root", writer).Serialize(value, type, beautify));
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void S1_StructureRoundTripsToTypedValues()
+        {
+            Element root = Parse(Write(new Sample(), SerializedType.STRUCTURE, true));
+
+            Assert.Equal("root", root.Id);
+            Assert.Equal(SerializedType.STRUCTURE, root.Type);
+            Assert.Equal("a \"b\"", root.GetString("name"));
+            Assert.Equal(-12, root.GetInteger("count"));
+            Assert.Equal(0.25f, root.GetFloat("ratio"));
+            Assert.Equal(255, root.GetInteger("mask"));
+            Assert.True(root.GetBool("flag"));
+            Assert.Equal(new[] { 1, 31, -3 }, root.GetIntegerList("values"));
+            Assert.Equal(7, root.GetInteger("missing", 7));
+        }
+    }
+}

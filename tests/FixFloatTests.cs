@@ -29,5 +29,18 @@ namespace Melvavel.Tests
             Assert.Equal(-1, new FixFloat(-512).Floor());
             Assert.Equal("1.500", Fx(1.5f).ToString());
         }
+
+        [Fact]
+        public void F1_NegativeConversionsAndQuarterTurns()
+        {
+            Assert.Equal(-1024, Fx(-1f).Value);
+            Assert.Equal("-1.000", Fx(-1f).ToString());
+            Assert.Equal(-2560, Fx(-2.5f).Value);
+            Assert.Equal(-(1 << 29), OFixFloat.FromDouble(-0.5).Value);
+            Assert.Equal(1 << 29, OFixFloat.FromDouble(0.5).Value);
+            Assert.Equal(FixFloat.FromInt(1), FixFloat.ToQuart((float)(System.Math.PI / 2)));
+            Assert.Equal(FixFloat.FromInt(-2), FixFloat.ToQuart((float)-System.Math.PI));
+            Assert.Equal(1.0f, FixFloat.ToRadian(FixFloat.ToMilliQuart(1.0f)), 2);
+        }
     }
 }

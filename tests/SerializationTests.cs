@@ -23,7 +23,13 @@ namespace Melvavel.Tests
                 serializer.AddIntegerList("values", Values);
             }
 
-            public void TextDeserialize(Element element, object context) { }
+            public void TextDeserialize(Element element, object context)
+            {
+                Name = element.GetString("name");
+                Count = element.GetInteger("count");
+                Ratio = element.GetFloat("ratio");
+                Values = element.GetIntegerList("values");
+            }
         }
 
         static Element Parse(string text)
@@ -54,6 +60,29 @@ namespace Melvavel.Tests
             Assert.True(root.GetBool("flag"));
             Assert.Equal(new[] { 1, 31, -3 }, root.GetIntegerList("values"));
             Assert.Equal(7, root.GetInteger("missing", 7));
+        }
+
+        [Fact]
+        public void S1_RootNumbersAndPositiveExponentsParseBack()
+        {
+            Assert.Equal(5, Parse(Write(5, SerializedType.INTEGER, false)).IntegerValue);
+            Assert.Equal(1e10f, Parse(Write(1e10f, SerializedType.FLOATING, false)).FloatValue);
+            Assert.Equal(3.402823E+38f, Parse(Write(float.MaxValue, SerializedType.FLOATING, false)).FloatValue);
+            Assert.Equal(-0.5f, Parse("x=-5e-1\n").FloatValue);
+            Assert.False(new TextDeserializer(new StringReader("x=1e+")).Build());
+        }
+
+        [Fact]
+        public void S2_CloneBySerializationCopiesTheValues()
+        {
+            var source = new Sample { Name = "x", Count = 3, Ratio = 2.5e12f, Values = new[] { 4, 5 } };
+            var clone = (Sample)TextClone.CloneBySerialization(source);
+
+            Assert.NotSame(source, clone);
+            Assert.Equal("x", clone.Name);
+            Assert.Equal(3, clone.Count);
+            Assert.Equal(2.5e12f, clone.Ratio);
+            Assert.Equal(new[] { 4, 5 }, clone.Values);
         }
     }
 }

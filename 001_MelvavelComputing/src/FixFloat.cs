@@ -101,7 +101,7 @@ namespace Melvavel.Computing
 
         public static FixFloat FromFloat(float f)
         {
-            return new FixFloat((int)(f * K_FLOAT + 0.5f));
+            return new FixFloat((int)Math.Floor(f * K_FLOAT + 0.5f));
         }
 
 
@@ -110,7 +110,7 @@ namespace Melvavel.Computing
         /// </summary>
         public static FixFloat ToQuart(float radian)
         {
-            return FromFloat((float)(radian / System.Math.PI / 2));
+            return FromFloat((float)(radian / (System.Math.PI / 2)));
         }
 
         public float Float
@@ -363,7 +363,7 @@ namespace Melvavel.Computing
 
         public static OFixFloat FromDouble(double f)
         {
-            return new OFixFloat((int)(f * K_DOUBLE + 0.5));
+            return new OFixFloat((int)Math.Floor(f * K_DOUBLE + 0.5));
         }
 
         public double Double

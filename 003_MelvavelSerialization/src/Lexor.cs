@@ -115,7 +115,12 @@ internal class Lexor
 	private char Get()
 	{
 		if(iCurrent>=strText.Length)
+		{
+			// The end of the text counts as one '\0' character, so UnGet steps back onto it.
+			iCurrent++;
+			iOffset++;
 			return '\0';
+		}
 		char c=strText[iCurrent++];
 		if(c=='\n')
 		{
@@ -272,7 +277,7 @@ internal class Lexor
 		lex=LexUnits.INTEGER;
 		int start=iCurrent-1;
 		NumberState state=first=='0'?NumberState.ZERO:NumberState.INT;
-		// Here sign means that a digit is required next. It is set after '-', "0x", '.', and a '-'
+		// Here sign means that a digit is required next. It is set after '-', "0x", '.', and a sign
 		// in an exponent, so "1." and "-" are rejected.
 		bool sign=first=='-';
 		char c;
@@ -328,9 +333,9 @@ internal class Lexor
 					}
 					break;
 				case NumberState.EXPONENT_SIGN :
-					// The exponent accepts only '-' and not '+', so "1e+5" fails.
+					// The exponent takes an optional sign, as the "g" format writes it: 1e+10, 1e-5.
 					state=NumberState.EXPONENT;
-					if(c=='-')
+					if(c=='-' || c=='+')
 					{
 						sign=true;
 						continue;

@@ -27,7 +27,7 @@ namespace Melvavel.RemoteControl
 		{
 			// Restarting drops any connected client and the old listener before binding the port
 			// again.
-			if(dataReceiver!=null) Stop();
+			Stop();
 
 			Log("Listening for data stream connection on:"+CommonConstantes.DATA_PORT);
 			IPEndPoint endpoint = new IPEndPoint(IPAddress.Any,CommonConstantes.DATA_PORT);
@@ -279,10 +279,10 @@ namespace Melvavel.RemoteControl
 					}
 					catch(Exception ex )
 					{
+						// A payload that fails or times out while it is read is not a frame.
 						Log (" data error: "+ex.Message);
+						return DataState.ERROR;
 					}
-					// Exceptions raised while reading the payload are logged, but the method still
-					// returns OK.
 					return DataState.OK;
 				case 1 :
 					Dump("LUT HEADER",header);

@@ -7,6 +7,8 @@ namespace Melvavel.RemoteControl
 	/// </summary>
 	public class SerializeablePalette:ITextSerialize
 	{
+		const string PALETTE_ID = "palette";
+
 		/// <summary>
 		/// Null until one of the constructors or TextDeserialize fills it; Colors then returns
 		/// null.
@@ -35,14 +37,13 @@ namespace Melvavel.RemoteControl
 
 		public void TextSerialize(ISerializer serializer)
 		{
-			// The list is written without a name, so TextDeserialize must read it back with a null
-			// name too.
-			serializer.AddStructureList(null, palette);
+			// Entries of a structure need a name, and TextDeserialize reads the list back by it.
+			serializer.AddStructureList(PALETTE_ID, palette);
 		}
 
 		public void TextDeserialize(Element element, object context)
 		{
-			palette =(SerializeableRgb[]) element.GetStructureList(null, typeof(SerializeableRgb));
+			palette =(SerializeableRgb[]) element.GetStructureList(PALETTE_ID, typeof(SerializeableRgb));
 		}
 
 		#endregion

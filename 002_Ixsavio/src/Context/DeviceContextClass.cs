@@ -234,7 +234,7 @@ namespace Context
             {
                 StreamWriter writer = new StreamWriter(file);
                 TextSerializer serializer = new TextSerializer(S_DEVICECONTEXT, writer);
-                serializer.Serialize(this);
+                serializer.Serialize(this, SerializedType.STRUCTURE, true);
                 writer.Close();
 
                 return true;
@@ -248,7 +248,7 @@ namespace Context
                 sbContext = new StringBuilder();
                 StringWriter writer = new StringWriter(sbContext);
                 TextSerializer serializer = new TextSerializer(S_DEVICECONTEXT, writer);
-                serializer.Serialize(this);
+                serializer.Serialize(this, SerializedType.STRUCTURE, true);
                 writer.Close();
 
                 return true;

@@ -2,14 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
-using Ixsavio.Rulers;
-using Ixsavio.Utils;
-using Ixsavio.Protocol;
-using Ixsavio.Control ;
-using Ixsavio.Components;
-using Ixsavio.Bui;
-using Ixsavio.Libraries.Language;
-using Ixsavio.Stresses ;
 
 
 namespace Ixsavio.Biopsy

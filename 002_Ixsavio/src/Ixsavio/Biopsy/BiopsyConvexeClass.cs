@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Ixsavio.Live;
-using Ixsavio.Utils;
 using Ixsavio.UIGraph;
-using Ixsavio.Guidance;
 
 namespace Ixsavio.Biopsy
 {

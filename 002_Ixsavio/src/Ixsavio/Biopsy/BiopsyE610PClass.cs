@@ -42,11 +42,11 @@ namespace Ixsavio.Biopsy
 			  fltAngleA=0;
 			  fltRayonAMM=MAXBIOPSIEDEPTH+PROBERAYON;
 
-			  fltRayonStartLeftMM=fltRayonStartMM-BIOPSYGUIDEOFFSET;
+			  fltRayonStartLeftMM=fltRayonStartMM-m;
 			  // The left and right distances scale the offset by the ratio of each start radius to
 			  // the central one, so the three guide lines stay proportional.
 			  BIOPSYDISTANCELEFT=firstside*fltRayonStartLeftMM/fltRayonStartMM;
-			  fltRayonStartRightMM=fltRayonStartMM+BIOPSYGUIDEOFFSET;
+			  fltRayonStartRightMM=fltRayonStartMM+m;
 			  BIOPSYDISTANCERIGHT=firstside*fltRayonStartRightMM/fltRayonStartMM;
 		}
 

@@ -19,4 +19,18 @@ namespace Ixsavio.Biopsy
         HUMAN = 1,
         ALL = 2 
     }
+
+    /// <summary>
+    /// Guide IDs are compared with ConfigurationClass.CurrentProbeCode, the byte-swapped hard
+    /// code: 0x1100 (C360A) gives 0x11.
+    /// </summary>
+    public enum eBIOPSYCODE
+    {
+        C360A = 0x11
+    }
+
+    public enum enumTransducer
+    {
+        CONVEXE_HD_E610A = 0x13
+    }
 }

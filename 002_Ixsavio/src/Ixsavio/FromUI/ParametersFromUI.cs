@@ -1,10 +1,5 @@
 using System.Drawing;
 
-using Ixsavio.Devices;
-using Ixsavio.Gui.Controls2008;
-using Ixsavio.Gui.Controls2010;
-using Ixsavio.Gui.Core;
-using Ixsavio.Analysis;
 
 namespace Ixsavio.FromUI
 {

@@ -7,6 +7,10 @@ namespace Ixsavio.Live
     public class CalculateTableClass
     {
         private const int NumberLines = 127;
+        /// <summary>
+        /// Bytes per data row: one per beam line, 128 lines for 127 line steps.
+        /// </summary>
+        public const int PRE = 128;
 
         public static int[] iX0 = new int[NumberLines], iY0 = new int[NumberLines], iX1 = new int[NumberLines], iY1 = new int[NumberLines];
         public static int iStartLinePosition = 0, iEndLinePosition = (NumberLines - 1);

@@ -1,7 +1,6 @@
 using System;
 
 using Melvavel.Serialization;
-using Ixsavio.Gui.Controls2010;
 
 namespace Ixsavio.Live
 {

@@ -894,7 +894,7 @@ namespace Ixsavio.Live
       System.IO.StreamWriter writer = new System.IO.StreamWriter(file);
       TextSerializer serializer = new TextSerializer("probe", writer);
       bool bBeautify = true;
-      bool res = serializer.Serialize(this, SerializedType.RawString, bBeautify);
+      bool res = serializer.Serialize(this, SerializedType.STRUCTURE, bBeautify);
       writer.Close();
       return res;
     }

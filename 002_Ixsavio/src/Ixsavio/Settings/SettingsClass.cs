@@ -72,7 +72,7 @@ namespace Ixsavio.Settings
             StreamReader sr   = new StreamReader(ms);
 
             TextSerializer ts = new TextSerializer("this", sw);
-            ts.Serialize(o, SerializedType.CLASS, false);
+            ts.Serialize(o, SerializedType.STRUCTURE, false);
 
             sw.Flush();
             // The writer must be flushed and the shared stream rewound to position 0. Without this
@@ -83,7 +83,7 @@ namespace Ixsavio.Settings
             TextDeserializer td = new TextDeserializer(sr);
             td.Build();
             Element elt = td.GetElement();
-            if (elt.Type != SerializedType.CLASS)
+            if (elt.Type != SerializedType.STRUCTURE)
                 throw new Exception("Element id="+elt.Id+" is not a STRUCTURE(or object)");
 
             Type type = o.GetType();
@@ -282,7 +282,7 @@ namespace Ixsavio.Settings
             {
                 sw = new StreamWriter(setting_file);
                 ser = new TextSerializer(S_USERSETTINGS, sw);
-                ser.Serialize(this, SerializedType.CLASS, true);
+                ser.Serialize(this, SerializedType.STRUCTURE, true);
             }
             catch (Exception e)
             {
@@ -307,7 +307,7 @@ namespace Ixsavio.Settings
             TextSerializer ser = new TextSerializer(S_USERSETTINGS, sw);
             try
             {
-                ser.Serialize(this, SerializedType.CLASS, true);
+                ser.Serialize(this, SerializedType.STRUCTURE, true);
             }
             catch (Exception e)
             {
@@ -329,7 +329,7 @@ namespace Ixsavio.Settings
             TextSerializer ser = new TextSerializer(S_USERSETTINGS, sw);
             try
             {
-                ser.Serialize(this, SerializedType.CLASS, true);
+                ser.Serialize(this, SerializedType.STRUCTURE, true);
             }
             catch (Exception )
             {

@@ -2,7 +2,7 @@ using System;
 using Melvavel.Serialization;
 using System.IO;
 using System.Collections;
-using DICOMCE;
+using static Melvavel.Dicom.DICOMCE;
 
 namespace Melvavel.Dicom
 {
@@ -87,7 +87,7 @@ namespace Melvavel.Dicom
                 // leaves the file open until the object is finalized.
                 StreamWriter w = new StreamWriter(file);
                 TextSerializer s = new TextSerializer(DICOM, w);
-                s.Serialize(this, SerializedType.HEADER, true);
+                s.Serialize(this, SerializedType.STRUCTURE, true);
                 w.Close();
                 return true;
             }

@@ -14,10 +14,9 @@ namespace MELVAVEL.ReadClip
     using Ixsavio.Biopsy;
     using Ixsavio.UserInterface;
     using Ixsavio.Settings;
-    using Ixsavio.ConstantLive;
-    using Ixsavio.ClassHelper;
     using Ixsavio.Live;
     using Ixsavio.Multilanguage;
+    using static MELVAVEL.ReadClip.ReadClip;
 
     #endregion    
     
@@ -35,7 +34,7 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                return ReadClipClass.environmentLoaded.strPresetName;
+                return ReadClip.environmentLoaded.strPresetName;
             }
         }
 
@@ -43,7 +42,7 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                return ReadClipClass.environmentLoaded.dateTime;
+                return ReadClip.environmentLoaded.dateTime;
             }
         }
 
@@ -51,7 +50,7 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                return ReadClipClass.environmentLoaded.settings.strHospitalName;
+                return ReadClip.environmentLoaded.settings.strHospitalName;
             }
         }
 
@@ -59,7 +58,7 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                return ReadClipClass.environmentLoaded.settings.strUserName;
+                return ReadClip.environmentLoaded.settings.strUserName;
             }
         }
 
@@ -67,7 +66,7 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                return ReadClipClass.strOpenFile;
+                return ReadClip.strOpenFile;
             }
         }
 
@@ -76,9 +75,9 @@ namespace MELVAVEL.ReadClip
             get
             {
                 // A clip with no patient gives empty strings for the name and ID, never null.
-                if (ReadClipClass.environmentLoaded.patient != null)
+                if (ReadClip.environmentLoaded.patient != null)
                 {
-                    return ReadClipClass.environmentLoaded.patient.LastName;
+                    return ReadClip.environmentLoaded.patient.LastName;
                 }
                 else
                 {
@@ -91,12 +90,12 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                if (ReadClipClass.environmentLoaded.patient != null)
+                if (ReadClip.environmentLoaded.patient != null)
                 {
                     // the first name may be missing
-                    if (ReadClipClass.environmentLoaded.patient.FirstName != null)
+                    if (ReadClip.environmentLoaded.patient.FirstName != null)
                     {
-                        return ReadClipClass.environmentLoaded.patient.FirstName;
+                        return ReadClip.environmentLoaded.patient.FirstName;
                     }
                     else
                     {
@@ -114,9 +113,9 @@ namespace MELVAVEL.ReadClip
         {
             get
             {
-                if (ReadClipClass.environmentLoaded.patient != null)
+                if (ReadClip.environmentLoaded.patient != null)
                 {
-                    return ReadClipClass.environmentLoaded.patient.GUID;
+                    return ReadClip.environmentLoaded.patient.GUID;
                 }
                 else
                 {
@@ -1046,9 +1045,9 @@ namespace MELVAVEL.ReadClip
             Graphics myGraph = Graphics.FromImage((Image)bmpDest);
             
             // gate is only displayed in PW mode
-            ReadClipClass.graphGate.Visible = true;
-            ReadClipClass.graphGate.UpdateParametersGate(ConfigurationClass.CurrentConfig.stPWDLive.iGatePosition, ConfigurationClass.CurrentConfig.stPWDLive.iGateSize, ConfigurationClass.CurrentConfig.stPWDLive.iLinePosition, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue, ConfigurationClass.CurrentConfig.stCommonLive.Steering, ConfigurationClass.CurrentConfig.stPWDLive.shAngle);
-            ReadClipClass.graphGate.Draw(myGraph);
+            ReadClip.graphGate.Visible = true;
+            ReadClip.graphGate.UpdateParametersGate(ConfigurationClass.CurrentConfig.stPWDLive.iGatePosition, ConfigurationClass.CurrentConfig.stPWDLive.iGateSize, ConfigurationClass.CurrentConfig.stPWDLive.iLinePosition, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue, ConfigurationClass.CurrentConfig.stCommonLive.Steering, ConfigurationClass.CurrentConfig.stPWDLive.shAngle);
+            ReadClip.graphGate.Draw(myGraph);
         }
 
         /// <summary>
@@ -1064,9 +1063,9 @@ namespace MELVAVEL.ReadClip
             Graphics myGraph = Graphics.FromImage((Image)bmpDest);
             
             // CFM Box is only displayed in CF mode
-            ReadClipClass.CFMBox.Visible = true;
-            ReadClipClass.CFMBox.InitParametersCFMBox(ConfigurationClass.CurrentConfig.stCFMLive, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue);
-            ReadClipClass.CFMBox.Draw(myGraph);
+            ReadClip.CFMBox.Visible = true;
+            ReadClip.CFMBox.InitParametersCFMBox(ConfigurationClass.CurrentConfig.stCFMLive, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue);
+            ReadClip.CFMBox.Draw(myGraph);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace MELVAVEL.ReadClip {
         public structCfmConverter memStCFMConverter;
         public string strPresetName;
         public EnvironmentClass() {
-            if (Ixsavio.Domains.Domain.CurrentDomain == Ixsavio.Domains.Domain.DomainType.MEDICAL)
+            if (Ixsavio.Domains.Domain.CurrentDomain == Ixsavio.Domains.Domain.DomainEnum.HUMAN)
                 patient = new PatientClass("",PatientClass.PatientType.PATIENT,true);
             else
                 patient = new PatientClass("",PatientClass.PatientType.PET,true);
@@ -91,7 +91,7 @@ namespace MELVAVEL.ReadClip {
 			sbSerialized = new StringBuilder();
 			StringWriter stream = new StringWriter(sbSerialized);
 			TextSerializer serializer = new TextSerializer("Environment", stream);
-			serializer.Serialize(this, SerializedType.IXSAVIO_MEASUREMENT, true );
+			serializer.Serialize(this, SerializedType.STRUCTURE, true );
 			stream.Close();
 
 			return true;

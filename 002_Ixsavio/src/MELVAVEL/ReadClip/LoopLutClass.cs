@@ -1,4 +1,3 @@
-using Melvavel.BasicTypes;
 using System.Drawing;
 using System.Drawing.Imaging;
 

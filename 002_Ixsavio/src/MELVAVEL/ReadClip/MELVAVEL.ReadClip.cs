@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using Melvavel.Computing;
 using Ixsavio.Live;
-using Ixsavio.Gui.Utils;
 
 namespace MELVAVEL.ReadClip
 {

@@ -203,7 +203,7 @@ namespace MELVAVEL.ReadClip
 			// exists.
 			System.IO.StreamWriter writer = new System.IO.StreamWriter(file); 
 			TextSerializer serializer = new TextSerializer(S_PATIENT, writer);
-			serializer.Serialize(this, SerializedType.C, true);
+			serializer.Serialize(this, SerializedType.STRUCTURE, true);
 			writer.Close();
 
 			return true;
@@ -218,7 +218,7 @@ namespace MELVAVEL.ReadClip
 			System.IO.StringWriter writer = new System.IO.StringWriter(sbSettings);
 
 			TextSerializer serializer = new TextSerializer(S_PATIENT, writer);
-			serializer.Serialize(this, SerializedType.C, true);
+			serializer.Serialize(this, SerializedType.STRUCTURE, true);
 			writer.Close();
 
 			return true;

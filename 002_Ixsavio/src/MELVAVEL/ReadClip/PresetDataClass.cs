@@ -118,7 +118,7 @@ namespace MELVAVEL.ReadClip {
 		public bool Serialize(string file) {
 			StreamWriter stream = new StreamWriter(file);
 			TextSerializer serializer = new TextSerializer("PresetDataClass", stream);
-			serializer.Serialize(this, SerializedType.IXSAVIO_MEASUREMENT, true);
+			serializer.Serialize(this, SerializedType.STRUCTURE, true);
 			stream.Close();
 			return true;
 		}
@@ -131,7 +131,7 @@ namespace MELVAVEL.ReadClip {
 			sbSerialized = new StringBuilder();
 			StringWriter stream = new StringWriter(sbSerialized);
 			TextSerializer serializer = new TextSerializer("PresetDataClass", stream);
-			serializer.Serialize(this, SerializedType.IXSAVIO_MEASUREMENT, true);
+			serializer.Serialize(this, SerializedType.STRUCTURE, true);
 			stream.Close();
 
 			return true;

@@ -1,11 +1,14 @@
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using Ixsavio.Live;
 using MELVAVEL.ReadClip;
 
 namespace Melvavel.Tests
 {
     /// <summary>
-    /// Starts the viewer window as Program.Main does, with the path of Ixsavio.exe.
+    /// Starts the viewer window as Program.Main does, with the path of Ixsavio.exe, and opens
+    /// files through the form's own methods in the order its File menu handlers call them.
     /// </summary>
     static class Viewer
     {
@@ -13,11 +16,60 @@ namespace Melvavel.Tests
         {
             typeof(ReadClip).Assembly.GetType("Ixsavio.Program")
                 .GetMethod("SplitExePath", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { typeof(ReadClip).Assembly.Location });
+                .Invoke(null, new object[] { new System.Uri(typeof(ReadClip).Assembly.CodeBase).LocalPath });
             ReadClip.ReadClipClass = new ReadClip();
             ReadClip.ReadClipClass.Show();
             Application.DoEvents();
             return ReadClip.ReadClipClass;
+        }
+
+        public static object Call(ReadClip form, string method, params object[] args)
+        {
+            return typeof(ReadClip).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+        }
+
+        public static object Get(ReadClip form, string field)
+        {
+            return typeof(ReadClip).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static void Set(ReadClip form, string field, object value)
+        {
+            typeof(ReadClip).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
+        }
+
+        /// <summary>
+        /// The .cine branch of File › Open; false when the clip could not be read.
+        /// </summary>
+        public static bool OpenClip(ReadClip form, string path)
+        {
+            ReadClip.strOpenFile = path;
+            Set(form, "iSlideNumber", 0);
+            Set(form, "iSpectrumNumber", 0);
+            Set(form, "iSpectrumFrameCounter", 0);
+            Call(form, "DisposeBmps");
+            ReadClip.DrawStatic.DeleteLabels();
+            ReadClip.DrawStatic.ShowHideLabels(true);
+            ReadClip.DrawStatic.ShowHideButtons(true);
+            form.bmpDepthScale = new Bitmap(8, 385);
+            if (!(bool)Call(form, "ReadFileInfos", path, SaveType.CLIP))
+                return false;
+            Set(form, "iSlideNumber", ReadClip.iCineloopRawLast);
+            Set(form, "iSpectrumNumber", ReadClip.iCineloopRawLast);
+            Set(form, "iSpectrumFrameCounter", 0);
+            if (Ixsavio.Program.USHWMode == USModeEnum.CFM)
+                CalculateTableClass.CfmConverterCalc(ConfigurationClass.stProbes.bLinear, ConfigurationClass.stCfmConverter, ConfigurationClass.stScanConverter);
+            Call(form, "FirstImage");
+            Application.DoEvents();
+            return true;
+        }
+
+        /// <summary>
+        /// The last composed frame with its overlays, as File › Save exports it.
+        /// </summary>
+        public static Bitmap Shown(ReadClip form)
+        {
+            return (Bitmap)Get(form, "bmpDestImage");
         }
     }
 }

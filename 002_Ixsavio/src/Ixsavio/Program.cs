@@ -21,13 +21,11 @@ namespace Ixsavio
         }
         private static void SplitExePath(string path)
         {
-            string[] split;
-            // Everything before the last backslash becomes the executable directory and the last
-            // segment the executable name.
+            // The directory of the executable and its file name, whatever the separator of the
+            // host.
             string fullpath = Path.GetFullPath(path);
-            split = fullpath.Split('\\');
-            strExePath = String.Join("\\", split, 0, split.Length - 1);
-            strExe = split[split.Length - 1];
+            strExePath = Path.GetDirectoryName(fullpath);
+            strExe = Path.GetFileName(fullpath);
         }
 
         /// <summary>

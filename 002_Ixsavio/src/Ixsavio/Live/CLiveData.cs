@@ -319,8 +319,6 @@ namespace Ixsavio.Live
             bytFilter = (byte)element.GetInteger("Filter");
             bytPowerNumber = (byte)element.GetInteger("PowerNumber");
             sbytGain = (sbyte)element.GetInteger("Gain");
-            // 4 least significant bits removed. Min gain now 16.
-            sbytGain = (sbyte)((sbytGain / 16) * 16);
             // Presets older than version 2 have no burst entry, so the default of 3 is used.
             iBurst = 3; // default
             if (iVersion >= 2) // burst setting added V2
@@ -328,6 +326,8 @@ namespace Ixsavio.Live
             // Fix gain for old presets
             if (iVersion <= 2)
                 sbytGain = (sbyte)((sbytGain * 127) / 7);
+            // 4 least significant bits removed. Min gain now 16.
+            sbytGain = (sbyte)((sbytGain / 16) * 16);
 
         }
     }// End PWDOpacity structure

@@ -166,7 +166,7 @@ namespace Ixsavio.Live
                     if (bBBSide == false)
                         dblXCenter2 = ((ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen - 1) / 4.0) + iXOffset;
                     else
-                        dblXCenter2 = ((ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen - 1) / 4.0) + iXOffset;
+                        dblXCenter2 = ((ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen - 1) / 4.0) + ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen / 2 + iXOffset;
 
                     dblXCenter = ((ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen - 1) / 4.0);
                 }

@@ -1078,6 +1078,8 @@ namespace MELVAVEL.ReadClip
             // the biopsy lines must be computed only in B mode
             if ((ConfigurationClass.CurrentConfig.stBLive.bBiopsy) && manageBiopsy.CurrentBiopsy != null)
             {
+                // the guide is flipped within the image it is drawn on
+                BiopsyClass.SetUSRectangle(ConstantClass.IMAGE_B_AREA);
                 manageBiopsy.CurrentBiopsy.Draw(myGraph);
             }
             Region myRegion = new Region(ConstantClass.IMAGE_B_AREA);

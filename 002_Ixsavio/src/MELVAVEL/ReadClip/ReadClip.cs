@@ -497,6 +497,7 @@ namespace MELVAVEL.ReadClip
                 fsWrite.Seek(iLength + iLenghtSpin, SeekOrigin.Begin);
                 BinWriter.Write(deserialize);
                 BinWriter.Write(string.Empty);   // PatientId is empty
+                bReturnType = true;
             }
             catch (Exception)
             {
@@ -507,7 +508,6 @@ namespace MELVAVEL.ReadClip
             {
                 if (fsWrite != null) fsWrite.Close();
                 if (BinWriter != null) BinWriter.Close();
-                bReturnType = true;
             }
             return bReturnType;
         }
@@ -791,6 +791,7 @@ namespace MELVAVEL.ReadClip
                 {
                     return bReturnType;
                 }
+                bReturnType = true;
 
             }
             catch (Exception)
@@ -802,7 +803,6 @@ namespace MELVAVEL.ReadClip
             {
                 if (BinReader != null) BinReader.Close();
                 if (fs != null) fs.Close();
-                bReturnType = true;
             }
             return bReturnType;
         }

@@ -16,7 +16,7 @@ namespace Melvavel.Tests
         {
             typeof(ReadClip).Assembly.GetType("Ixsavio.Program")
                 .GetMethod("SplitExePath", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { new System.Uri(typeof(ReadClip).Assembly.CodeBase).LocalPath });
+                .Invoke(null, new object[] { typeof(ReadClip).Assembly.Location });
             ReadClip.ReadClipClass = new ReadClip();
             ReadClip.ReadClipClass.Show();
             Application.DoEvents();

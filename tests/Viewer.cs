@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Reflection;
 using System.Windows.Forms;
 using Ixsavio.Live;
@@ -61,6 +62,54 @@ namespace Melvavel.Tests
                 CalculateTableClass.CfmConverterCalc(ConfigurationClass.stProbes.bLinear, ConfigurationClass.stCfmConverter, ConfigurationClass.stScanConverter);
             Call(form, "FirstImage");
             Application.DoEvents();
+            return true;
+        }
+
+        /// <summary>
+        /// The .jpg and .bmp branch of File › Open.
+        /// </summary>
+        public static void OpenPicture(ReadClip form, string path)
+        {
+            ReadClip.strOpenFile = path;
+            Call(form, "DisposeBmps");
+            ReadClip.DrawStatic.ShowHideLabels(false);
+            ReadClip.DrawStatic.ShowHideButtons(false);
+            Set(form, "bmpOpenFile", (Bitmap)Image.FromFile(path, false));
+            form.labelName.Text = path;
+            form.Invalidate();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The .image branch of File › Open.
+        /// </summary>
+        public static void OpenImage(ReadClip form, string path)
+        {
+            ReadClip.strOpenFile = path;
+            Call(form, "DisposeBmps");
+            ReadClip.DrawStatic.DeleteLabels();
+            ReadClip.DrawStatic.ShowHideLabels(true);
+            ReadClip.DrawStatic.ShowHideButtons(true);
+            form.bmpDepthScale = new Bitmap(8, 385);
+            Call(form, "ReadFileInfos", path, SaveType.IMAGE);
+            form.Invalidate();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// File › Save once the file name is chosen: false when there is nothing to save.
+        /// </summary>
+        public static bool Save(ReadClip form, string path)
+        {
+            Bitmap picture = (Bitmap)Call(form, "BuildBitmap");
+            if (picture == null)
+                return false;
+            if (path.EndsWith(".jpg"))
+                picture.Save(path, ImageFormat.Jpeg);
+            else if (path.EndsWith(".bmp"))
+                picture.Save(path, ImageFormat.Bmp);
+            else
+                return (bool)Call(form, "SaveFileInfos", path, ReadClip.strOpenFile);
             return true;
         }
 

@@ -269,6 +269,7 @@ namespace MELVAVEL.ReadClip
                     DrawStatic.ShowHideButtons(true);
                     bmpDepthScale = new Bitmap(8, 385);
                     ReadFileInfos(strOpenFile, SaveType.IMAGE);       //File image
+                    Invalidate();
 
                 }
             }
@@ -329,8 +330,6 @@ namespace MELVAVEL.ReadClip
                 GraphFinalBmp.DrawString(labelDepth.Text, label_font, STextBrush, X_LABEL_RIGHT, ConfigurationClass.CurrentConfig.stCommonLive.iYSizeImageScreen + LABEL_SPACE_Y - LABEL_INTER_SPACE);
 
             GraphFinalBmp.Dispose();
-            // bmpDestImage is used up by export.
-            bmpDestImage.Dispose();
 
             return FinalBmp;
         }
@@ -601,7 +600,7 @@ namespace MELVAVEL.ReadClip
                 // mode, dual and cross-beam flags read afterwards come from ConfigurationClass as
                 // restored here.
                 environmentLoaded.Deserialize(deserialize, false);
-                environmentLoaded.RestoreEnvironment(SaveType.CLIP);
+                environmentLoaded.RestoreEnvironment(eType);
 
                 abytBCineData = new byte[iBSize];
                 abytBCineData.Initialize();
@@ -1211,8 +1210,8 @@ namespace MELVAVEL.ReadClip
                     DoDisplayCineloopCounter(SlideDisplay);
                 }
 
-                // This keeps a copy of the last composed frame for export. BuildBitmap disposes
-                // it, and the next refresh creates a new one.
+                // This keeps a copy of the last composed frame for export, until the next refresh
+                // replaces it.
                 bmpDestImage = new Bitmap(bmpUSImage);
             }
             bmpUSImage.Dispose();
@@ -1270,6 +1269,11 @@ namespace MELVAVEL.ReadClip
             {
                 bmpOpenFile.Dispose();
                 bmpOpenFile = null;
+            }
+            if (bmpDestImage != null)
+            {
+                bmpDestImage.Dispose();
+                bmpDestImage = null;
             }
             DoClear();
         }

@@ -20,13 +20,7 @@ namespace Melvavel.Tests
             form.Close();
         }
 
-        // palette index of a drawn pixel, row 200 of the shown frame
-        int Index(int x)
-        {
-            Color c = Viewer.Shown(form).GetPixel(x, 200);
-            return Array.FindIndex(ConstantClass.Color8Bits, p => p.ToArgb() == c.ToArgb());
-        }
-
+        // palette indexes of a row of the shown frame
         int[] Row(int y)
         {
             Bitmap shown = Viewer.Shown(form);
@@ -45,9 +39,9 @@ namespace Melvavel.Tests
             Assert.True(Viewer.OpenClip(form, Clip.Write("linear.cine", env, Lines(line => 2 * line))));
 
             foreach (int line in new[] { 10, 63, 120 })
-                Assert.InRange(Index(CalculateTableClass.iX0[line]), line / 2 - 1, line / 2 + 1);
-            Assert.Equal(0, Index(5));
-            Assert.Equal(0, Index(380));
+                Assert.InRange(Row(200)[CalculateTableClass.iX0[line]], line / 2 - 1, line / 2 + 1);
+            Assert.Equal(0, Row(200)[5]);
+            Assert.Equal(0, Row(200)[380]);
             Assert.Equal("L738P", form.labelProbeId.Text);
             Assert.Equal("40mm", form.labelDepth.Text);
         }
@@ -64,7 +58,7 @@ namespace Melvavel.Tests
                 data[i] = (byte)(i % 256 >= 254 ? 0 : i % 2 == 0 ? 100 : 200);
             Assert.True(Viewer.OpenClip(form, Clip.Write("crossbeam.cine", env, data)));
 
-            Assert.Equal(300 / 8, Index(192));
+            Assert.Equal(300 / 8, Row(200)[192]);
             int[] bottom = Row(383);
             int[] image = bottom.Where(i => i > 0).ToArray();
             Assert.Equal(100 / 4, image.First());

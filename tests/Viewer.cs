@@ -39,20 +39,26 @@ namespace Melvavel.Tests
             typeof(ReadClip).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
         }
 
-        /// <summary>
-        /// The .cine branch of File › Open; false when the clip could not be read.
-        /// </summary>
-        public static bool OpenClip(ReadClip form, string path)
+        // what the .cine and .image branches of File › Open do before reading the file
+        static void Clear(ReadClip form, string path)
         {
             ReadClip.strOpenFile = path;
-            Set(form, "iSlideNumber", 0);
-            Set(form, "iSpectrumNumber", 0);
-            Set(form, "iSpectrumFrameCounter", 0);
             Call(form, "DisposeBmps");
             ReadClip.DrawStatic.DeleteLabels();
             ReadClip.DrawStatic.ShowHideLabels(true);
             ReadClip.DrawStatic.ShowHideButtons(true);
             form.bmpDepthScale = new Bitmap(8, 385);
+        }
+
+        /// <summary>
+        /// The .cine branch of File › Open; false when the clip could not be read.
+        /// </summary>
+        public static bool OpenClip(ReadClip form, string path)
+        {
+            Set(form, "iSlideNumber", 0);
+            Set(form, "iSpectrumNumber", 0);
+            Set(form, "iSpectrumFrameCounter", 0);
+            Clear(form, path);
             if (!(bool)Call(form, "ReadFileInfos", path, SaveType.CLIP))
                 return false;
             Set(form, "iSlideNumber", ReadClip.iCineloopRawLast);
@@ -85,12 +91,7 @@ namespace Melvavel.Tests
         /// </summary>
         public static void OpenImage(ReadClip form, string path)
         {
-            ReadClip.strOpenFile = path;
-            Call(form, "DisposeBmps");
-            ReadClip.DrawStatic.DeleteLabels();
-            ReadClip.DrawStatic.ShowHideLabels(true);
-            ReadClip.DrawStatic.ShowHideButtons(true);
-            form.bmpDepthScale = new Bitmap(8, 385);
+            Clear(form, path);
             Call(form, "ReadFileInfos", path, SaveType.IMAGE);
             form.Invalidate();
             Application.DoEvents();

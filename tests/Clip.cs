@@ -44,6 +44,14 @@ namespace Melvavel.Tests
             return data;
         }
 
+        /// <summary>
+        /// B frames whose lines all hold 40 + 50 * frame (data line 127 is the black line).
+        /// </summary>
+        public static byte[] Frames(int count)
+        {
+            return Frames(count, (f, row, line) => line == 127 ? 0 : 40 + 50 * f);
+        }
+
         public static string Write(string name, EnvironmentClass env, params byte[][] blocks)
         {
             string path = Path.Combine(Path.GetTempPath(), name);

@@ -36,17 +36,11 @@ namespace Melvavel.Tests
             return found;
         }
 
-        // B frames whose lines all hold 40 + 50 * frame (the data row 127 is the black line)
-        static byte[] Frames(int count)
-        {
-            return Clip.Frames(count, (f, row, line) => line == 127 ? 0 : 40 + 50 * f);
-        }
-
         [Fact]
         public void V2_BClipIsConvertedAndLabelled()
         {
             EnvironmentClass env = Clip.Environment(USModeEnum.B, Clip.C360A);
-            Assert.True(Viewer.OpenClip(form, Clip.Write("b.cine", env, Frames(3))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("b.cine", env, Clip.Frames(3))));
 
             Bitmap shown = Viewer.Shown(form);
             Assert.Equal(Grey(90), shown.GetPixel(192, 300));
@@ -77,7 +71,7 @@ namespace Melvavel.Tests
             env.presetData.stBLive.bDual = true;
             env.presetData.stBLive.bBBSide = true;
             byte[] frozenHalf = Enumerable.Repeat((byte)30, 192 * 384).ToArray();
-            Assert.True(Viewer.OpenClip(form, Clip.Write("dual.cine", env, Frames(2), frozenHalf)));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("dual.cine", env, Clip.Frames(2), frozenHalf)));
 
             Bitmap shown = Viewer.Shown(form);
             Assert.Equal(ConstantClass.Color8Bits[30], shown.GetPixel(100, 300));
@@ -98,17 +92,17 @@ namespace Melvavel.Tests
         {
             EnvironmentClass env = Clip.Environment(USModeEnum.B, Clip.C360A);
             env.presetData.stBLive.bBiopsy = true;
-            List<Point> guide = Guide(env, Frames(1));
+            List<Point> guide = Guide(env, Clip.Frames(1));
 
             env.presetData.stBLive.bUpDown = true;
-            List<Point> flipped = Guide(env, Frames(1));
+            List<Point> flipped = Guide(env, Clip.Frames(1));
             Assert.InRange(flipped.Average(p => p.Y), 381 - guide.Average(p => p.Y), 385 - guide.Average(p => p.Y));
             Assert.InRange(flipped.Average(p => p.X), guide.Average(p => p.X) - 2, guide.Average(p => p.X) + 2);
 
             // on the right-hand dual image the guide moves with the image, half the width right
             env.presetData.stBLive.bUpDown = false;
             env.presetData.stBLive.bDual = true;
-            List<Point> right = Guide(env, Frames(1), new byte[192 * 384]);
+            List<Point> right = Guide(env, Clip.Frames(1), new byte[192 * 384]);
             Assert.InRange(right.Average(p => p.X), guide.Average(p => p.X) + 94, guide.Average(p => p.X) + 98);
             Assert.InRange(right.Average(p => p.Y), guide.Average(p => p.Y) - 2, guide.Average(p => p.Y) + 2);
         }
@@ -138,7 +132,7 @@ namespace Melvavel.Tests
             env.memStCFMConverter.iBoxNbOfLines = 32;
             // every colour sample valid, velocity 20 towards the probe
             byte[] colour = Enumerable.Repeat((byte)(128 | 20), 2 * 6144).ToArray();
-            Assert.True(Viewer.OpenClip(form, Clip.Write("cfm.cine", env, Frames(2), colour)));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("cfm.cine", env, Clip.Frames(2), colour)));
 
             Bitmap shown = Viewer.Shown(form);
             List<Point> flow = Pixels(shown, ConstantClass.Color8Bits[64 + 10]);
@@ -167,7 +161,7 @@ namespace Melvavel.Tests
         public void V4_MModeDrawsTheLineTheStripAndItsTimeScale()
         {
             EnvironmentClass env = Clip.Environment(USModeEnum.M, Clip.C360A);
-            Assert.True(Viewer.OpenClip(form, Clip.Write("m.cine", env, Frames(4), Samples(500, 192))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("m.cine", env, Clip.Frames(4), Samples(500, 192))));
             form.butNext.PerformClick();
 
             Bitmap shown = Viewer.Shown(form);
@@ -189,7 +183,7 @@ namespace Melvavel.Tests
             env.presetData.stPWDLive.sbytGain = 32;
             env.presetData.stPWDLive.iGatePosition = 30;
             env.presetData.stPWDLive.iGateSize = 5;
-            Assert.True(Viewer.OpenClip(form, Clip.Write("pw.cine", env, Frames(4), Samples(500, 128))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("pw.cine", env, Clip.Frames(4), Samples(500, 128))));
 
             Bitmap shown = Viewer.Shown(form);
             Assert.Equal(Grey(20), shown.GetPixel(0, 240));
@@ -211,7 +205,7 @@ namespace Melvavel.Tests
         {
             EnvironmentClass env = Clip.Environment(USModeEnum.B, Clip.C360A);
             env.iCineloopLast = 1;
-            Assert.True(Viewer.OpenClip(form, Clip.Write("nav.cine", env, Frames(4))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("nav.cine", env, Clip.Frames(4))));
             // the first image is the one after the last recorded frame
             Assert.Equal("1/4", form.labelCineloopCounter.Text);
             Assert.Equal(Grey(140), Viewer.Shown(form).GetPixel(192, 300));
@@ -232,7 +226,7 @@ namespace Melvavel.Tests
         public void V8_PlayRunsTheClipUntilStopped()
         {
             EnvironmentClass env = Clip.Environment(USModeEnum.B, Clip.C360A);
-            Assert.True(Viewer.OpenClip(form, Clip.Write("play.cine", env, Frames(4))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("play.cine", env, Clip.Frames(4))));
 
             HashSet<string> seen = new HashSet<string>();
             form.butPlay.PerformClick();
@@ -275,7 +269,7 @@ namespace Melvavel.Tests
             Assert.Contains("File corrupted", message);
             Assert.Contains("Information", message);
 
-            Assert.True(Viewer.OpenClip(form, Clip.Write("after.cine", Clip.Environment(USModeEnum.B, Clip.C360A), Frames(2))));
+            Assert.True(Viewer.OpenClip(form, Clip.Write("after.cine", Clip.Environment(USModeEnum.B, Clip.C360A), Clip.Frames(2))));
             Assert.Equal("1/2", form.labelCineloopCounter.Text);
         }
 

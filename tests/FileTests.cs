@@ -29,7 +29,7 @@ namespace Melvavel.Tests
         // a B clip whose frame f holds 40 + 50 * f on every line
         string OpenB(EnvironmentClass env, int frames)
         {
-            string path = Clip.Write("file.cine", env, Clip.Frames(frames, (f, row, line) => line == 127 ? 0 : 40 + 50 * f));
+            string path = Clip.Write("file.cine", env, Clip.Frames(frames));
             Assert.True(Viewer.OpenClip(form, path));
             return path;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -148,6 +149,28 @@ namespace Melvavel.Tests
             Assert.Equal(ConstantClass.Color8Bits[64], form.bmpDestColorScale.GetPixel(0, 0));
         }
 
+        [Fact]
+        public void V3_CfmBoxReachesTheLastLine()
+        {
+            foreach (ushort probe in new[] { Clip.C360A, Clip.L738P })
+            {
+                EnvironmentClass env = Clip.Environment(USModeEnum.CFM, probe);
+                env.presetData.stCFMLive.iBoxLinePosition = 94;
+                env.presetData.stCFMLive.iBoxNbOfLines = 33;
+                env.RestoreEnvironment(SaveType.CLIP);
+                env.memStCFMConverter = new structCfmConverter(0);
+                env.memStCFMConverter.iCfmXEnd = 384;
+                env.memStCFMConverter.iCfmYEnd = 200;
+                env.memStCFMConverter.fltY0 = ConfigurationClass.stScanConverter.fltY0;
+                env.memStCFMConverter.fltCfmStart = ConfigurationClass.stScanConverter.fltStart;
+                env.memStCFMConverter.iBoxLinePosition = 94;
+                env.memStCFMConverter.iBoxNbOfLines = 33;
+                byte[] colour = Enumerable.Repeat((byte)(128 | 20), 2 * 6144).ToArray();
+                Assert.True(Viewer.OpenClip(form, Clip.Write("cfm-edge.cine", env, Clip.Frames(2), colour)));
+                Assert.NotEmpty(Pixels(Viewer.Shown(form), ConstantClass.Color8Bits[64 + 10]));
+            }
+        }
+
         // samples of the M or PW strip: sample n holds 20 + 7 * (n % 20)
         static byte[] Samples(int count, int size)
         {
@@ -274,10 +297,47 @@ namespace Melvavel.Tests
         }
 
         [Fact]
-        public void V2_OldPresetPWGainIsRescaledBeforeItIsCut()
+        public void V2_ClipEnvironmentWrittenUnderADayFirstCultureReadsBack()
+        {
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                EnvironmentClass env = Clip.Environment(USModeEnum.B, Clip.C360A);
+                StringBuilder written = null, read = null;
+                env.Serialize(ref written);
+                EnvironmentClass copy = new EnvironmentClass();
+                copy.Deserialize(written.ToString(), false);
+                env.patient.Serialize(ref written);
+                copy.patient.Serialize(ref read);
+                Assert.Equal(written.ToString(), read.ToString());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void V2_ProbeFileKeepsItsSteeringFix()
+        {
+            structProbes probe = new structProbes(6);
+            Assert.True(probe.Deserialize(Clip.C360A));
+            probe.iSteeringFix = 7;
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "probe.txt");
+            Assert.True(probe.Serialize(path));
+            Melvavel.Serialization.TextDeserializer file = new Melvavel.Serialization.TextDeserializer(path);
+            Assert.True(file.Build());
+            probe.TextDeserialize(file.GetElement(), null);
+            Assert.Equal(7, probe.iSteeringFix);
+        }
+
+        [Fact]
+        public void V2_OldPresetPWGainIsRescaledBeforeItIsCutAndTheCfmHpfThresholdKept()
         {
             PresetDataClass preset = new PresetDataClass();
             preset.stPWDLive.sbytGain = 5;
+            preset.stCFMLive.iThresholdPowerHPF = 77;
             StringBuilder sb = null;
             preset.Serialize(ref sb);
             // the same preset as version 2 wrote it, with a gain of 0 to 7
@@ -288,6 +348,7 @@ namespace Melvavel.Tests
             PresetDataClass old = new PresetDataClass();
             old.Deserialize(text, false);
             Assert.Equal(80, old.stPWDLive.sbytGain);
+            Assert.Equal(77, old.stCFMLive.iThresholdPowerHPF);
         }
     }
 }

@@ -22,6 +22,9 @@ namespace Melvavel.Tests
             Assert.Equal("Abdomen", DeviceContextClass.CurrentContext.DeviceApplication);
             Assert.Equal("Liver deep", DeviceContextClass.CurrentContext.DevicePreset.DevicePresetName);
             Assert.True(DeviceContextClass.CurrentContext.DevicePreset.DevicePresetType);
+            // a copy keeps the context
+            Assert.Equal("Liver deep", DeviceContextClass.CurrentContext.Clone().DevicePreset.DevicePresetName);
+            Assert.Equal(Domain.DomainEnum.HUMAN, DeviceContextClass.CurrentContext.DeviceDomain);
 
             // an unreadable context file gives the default context
             File.WriteAllText("\\NAND Flash\\Context\\Context.con", "device_context={");

@@ -178,11 +178,12 @@ namespace Context
         {
             /// <summary>
             /// MemberwiseClone copies no data here because every data field of this class is
-            /// static; all instances share one set of values.
+            /// static; all instances share one set of values. No new instance is constructed,
+            /// because the constructor would reset them.
             /// </summary>
             public DeviceContextDataClass Clone()
             {
-                DeviceContextDataClass newObj = new DeviceContextDataClass();
+                DeviceContextDataClass newObj;
                 newObj = (DeviceContextDataClass)this.MemberwiseClone();
                 return newObj;
             }

@@ -83,11 +83,12 @@ namespace Ixsavio
                 }
 
                 FileInfo fi = new FileInfo(path);
-                // The FileInfo is created before this call opens the file in append mode, which
-                // creates it, so Exists still reports whether the file was there beforehand and
-                // the header is written only once per new file.
+                // Exists is read before this call opens the file in append mode, which creates
+                // it, so it reports whether the file was there beforehand and the header is
+                // written only once per new file.
+                bool bNewFile = !fi.Exists;
                 StreamWriter sw = new StreamWriter(path, true); 
-                if (!fi.Exists)
+                if (bNewFile)
                 {
                     sw.WriteLine(" TRACE : " + System.DateTime.Today.ToShortDateString() + " " + System.DateTime.Now.ToShortTimeString());
                     sw.WriteLine(" EXAGO V : ");

@@ -78,7 +78,8 @@ namespace Ixsavio.Biopsy
 
 		/// <summary>
 		/// This maps a point to the UI. It flips Y within the image and mirrors X by width, then
-		/// only X gets the rectangle offset, because the Y flip already uses the absolute Bottom.
+		/// X gets the rectangle offset; Y gets it only unflipped, because the flip already uses
+		/// the absolute Bottom.
 		/// </summary>
 		public static Point PointUI(Point p)
 		{
@@ -86,6 +87,7 @@ namespace Ixsavio.Biopsy
 			{
 				p.Y =  rectUSImage.Bottom - 1 - p.Y;			
 			}
+			else p.Y += rectUSImage.Y;
 			if(Ixsavio.Live.ConfigurationClass.BImageLeftRight)
 			{
 				p.X =  rectUSImage.Width - 1 - p.X;			

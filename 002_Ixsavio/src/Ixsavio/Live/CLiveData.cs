@@ -501,8 +501,8 @@ namespace Ixsavio.Live
                     iThresholdPowerRatio = element.GetInteger("ThresholdPowerRatio");
                     iThresholdTurbulence = element.GetInteger("ThresholdTurbulence");
                     iThresholdPowerAC = element.GetInteger("ThresholdPowerAC");
-                    // ThresholdPowerHPF is written but not read back here, so the struct's
-                    // existing value remains.
+                    // A preset written without ThresholdPowerHPF keeps the struct's existing value.
+                    iThresholdPowerHPF = element.GetInteger("ThresholdPowerHPF", iThresholdPowerHPF);
                     iLpfBW = element.GetInteger("LpfBW");
                     iLpfDelay = element.GetInteger("LpfDelay");
             }

@@ -586,11 +586,10 @@ namespace Ixsavio.Live
                         iLineNumberP = 0;
                         iValue1 = 0;
                         iIndexShift = 0;
-                        for (iLineNumber = iCfmLineP; iLineNumber <= iCfmLineM; iLineNumber += 2)
+                        for (iLineNumber = iCfmLineP; iLineNumber + 2 <= iCfmLineM; iLineNumber += 2)
                         {
-                            // The test reads line iLineNumber + 2. When the box reaches the last
-                            // line it reads one entry past the box, which holds -1 unless it was
-                            // set earlier.
+                            // The test reads line iLineNumber + 2, so the pair stops at the box's
+                            // last line and never reads past the box.
                             if (fltSample[iLineNumber] <= iXSample && fltSample[iLineNumber + 2] > iXSample)
                             {
                                 fltValue1Tmp = (iXSample - fltSample[iLineNumber]) / (fltSample[iLineNumber + 2] - fltSample[iLineNumber]);
@@ -644,7 +643,7 @@ namespace Ixsavio.Live
                         iLineNumberP = 0;
                         iValue1 = 0;
                         iIndexShift = 0;
-                        for (iLineNumber = iCfmLineP; iLineNumber <= iCfmLineM; iLineNumber += 2)
+                        for (iLineNumber = iCfmLineP; iLineNumber + 2 <= iCfmLineM; iLineNumber += 2)
                         {
                             if (fltSample[iLineNumber] + fltDelta <= iXSample && fltSample[iLineNumber + 2] + fltDelta > iXSample)
                             {

@@ -754,9 +754,8 @@ namespace Ixsavio.Live
       bLinear = (fltAngle == 0);
       iSpeedOfSound = element.GetInteger("Sound_velocity");
       fltLensThickness = element.GetFloat("LensThickness", 1);
-      // SteeringFix is written by TextSerialize but not read back here, so a load always leaves it
-      // at 0.
-      iSteeringFix = 0;
+      // A file written before SteeringFix was stored loads it as 0.
+      iSteeringFix = element.GetInteger("SteeringFix");
       aiSmoothing2DLevels = element.GetIntegerList("Smoothing2DLevels");
 
       iSeqRxDelay = element.GetInteger("Seq_rxdelay");

@@ -198,6 +198,11 @@ namespace Ixsavio.Settings
             SettingsClass oSet = new SettingsClass();
 
             oSet = (SettingsClass)this.MemberwiseClone();
+            // The setting objects are copied too, so that editing the copy leaves this one alone.
+            oSet.Dicom = Dicom?.Clone();
+            oSet.Net = Net?.Clone();
+            oSet.AutoLumen = AutoLumen?.Clone();
+            oSet.FatMeasure = FatMeasure?.Clone();
 
             return oSet;
         }

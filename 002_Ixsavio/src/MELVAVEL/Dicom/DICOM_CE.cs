@@ -715,6 +715,8 @@ namespace Melvavel.Dicom
 						result = DICOMScuStore(hScu, usImage);
 						DICOMImageRelease(usImage);
 					}
+					// An image that does not open is not sent, so it fails like a failed store.
+					else if(result > 0) result = -result;
 					if(callback != null)
 						callback(file.Name, result<0?CallbackStoreStatus.ERROR:CallbackStoreStatus.DONE, null);
 					// A negative result stops the loop, and the failed file and every later file

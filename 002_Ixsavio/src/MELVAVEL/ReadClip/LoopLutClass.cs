@@ -129,8 +129,8 @@ namespace MELVAVEL.ReadClip {
             int iBlur = ConfigurationClass.GetLissage2D();
             if (iBlur > 0) {
                 Size size = new Size(iXend - iXstart, iYend - iYstart);
-                System.IntPtr startPtr = (System.IntPtr)((byte*)bmpDestData.Scan0 + iXstart);
-                Filtering2D.Filter2DImage(startPtr, startPtr, size, bmpDestData.Width, (uint)iBlur);
+                System.IntPtr startPtr = (System.IntPtr)((byte*)bmpDestData.Scan0 + iYstart * bmpDestData.Stride + iXstart);
+                Filtering2D.Filter2DImage(startPtr, startPtr, size, bmpDestData.Stride, (uint)iBlur);
             }
             bmpDest.UnlockBits(bmpDestData);
         }
@@ -318,7 +318,7 @@ namespace MELVAVEL.ReadClip {
 
             BitmapData bmpDestData = bmpDest.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
-            int iStart = iCfmYstart * 384 + iCfmXstart;
+            int iStart = iCfmYstart * ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage) + iCfmXstart;
             byte* pBase = (byte*)(void*)bmpDestData.Scan0;
             byte* pEnd = pBase + bmpDestData.Stride * bmpDestData.Height;
             byte* ptr1 = (byte*)(void*)bmpDestData.Scan0;

@@ -244,15 +244,14 @@ namespace MELVAVEL.ReadClip
 			serializer.AddString("strPhoneNumber",strPhoneNumber);
 			serializer.AddString("strGUID",strGUID);
 			serializer.AddInteger("shSex",shSex);
-			// ToShortDateString uses the current culture, while TextDeserialize parses with the
-			// invariant culture, so the date only reads back where both formats agree.
-			serializer.AddString("dateBirthDate",dateBirthDate.ToShortDateString());
+			// Dates are written in the invariant culture, which TextDeserialize parses with.
+			serializer.AddString("dateBirthDate",dateBirthDate.ToString("d", System.Globalization.CultureInfo.InvariantCulture));
 			serializer.AddString("strDoctorReferent",strDoctorReferent);
 			serializer.AddString("strComments",strComments);
             serializer.AddString("strNickName",strNickName);
             serializer.AddString("strAnimal",strAnimal);
             serializer.AddString("strRace",strRace);
-            serializer.AddString("dateLMP",dateLMP.ToShortDateString());
+            serializer.AddString("dateLMP",dateLMP.ToString("d", System.Globalization.CultureInfo.InvariantCulture));
 			// strID is written only when set; TextDeserialize reads it with a null default to
 			// match.
 			if(null!=strID)

@@ -20,7 +20,7 @@ namespace MELVAVEL.ReadClip
 			switch(ushProbeID)
 			{
 				// Fantome 3 petites sondes a rec
-				case 0: return "\\No_Probe.txt";
+				case 0: return ProbeFileNameToString("\\No_Probe.txt");
 
 				// Sonde Linear 7.38 MHz 16mm
 				case 2560: return ProbeFileNameToString("\\L738P.txt");

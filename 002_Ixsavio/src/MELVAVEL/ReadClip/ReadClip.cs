@@ -1169,8 +1169,8 @@ namespace MELVAVEL.ReadClip
             Bitmap bmpUSImage;
 
             // DoRefresh runs on both the UI thread and the slide-show thread. The lock keeps one
-            // composition at a time, and bmpDestCine is cloned under its own lock so that a
-            // half-written frame is not drawn.
+            // composition at a time, and the slide-show thread writes each frame under it too, so
+            // that a half-written frame is not drawn.
             lock (lockRefresh)
             {
                 GraphDraw = CreateGraphics();
@@ -1236,7 +1236,12 @@ namespace MELVAVEL.ReadClip
                     iSpectrumNumber += 1;
                     iSpectrumFrameCounter++;
                 }
-                ReadSequence();
+                // The frame is written under the lock that DoRefresh composes under, so a repaint
+                // never reads it half-written.
+                lock (lockRefresh)
+                {
+                    ReadSequence();
+                }
 
                 // This spins until the frame period has elapsed, or ends early as soon as bRunShow
                 // is cleared, so a stop request does not wait for the full period.

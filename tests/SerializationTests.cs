@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Melvavel.Serialization;
 using Xunit;
@@ -12,6 +13,8 @@ namespace Melvavel.Tests
             public int Count = -12;
             public float Ratio = 0.25f;
             public int[] Values = { 1, 0x1F, -3 };
+            public byte[] Bytes = { 7, 200 };
+            public string Key = "total";
 
             public void TextSerialize(ISerializer serializer)
             {
@@ -21,6 +24,8 @@ namespace Melvavel.Tests
                 serializer.AddHexa("mask", 255);
                 serializer.AddBool("flag", true);
                 serializer.AddIntegerList("values", Values);
+                serializer.AddObject("bytes", Bytes);
+                serializer.AddInteger(Key, Count);
             }
 
             public void TextDeserialize(Element element, object context)
@@ -29,6 +34,21 @@ namespace Melvavel.Tests
                 Count = element.GetInteger("count");
                 Ratio = element.GetFloat("ratio");
                 Values = element.GetIntegerList("values");
+                Bytes = element.GetByteList("bytes");
+            }
+        }
+
+        class Empty : ITextSerialize
+        {
+            public int Count = 5;
+
+            public void TextSerialize(ISerializer serializer)
+            {
+            }
+
+            public void TextDeserialize(Element element, object context)
+            {
+                Count = element.GetInteger("count", 5);
             }
         }
 
@@ -59,6 +79,7 @@ namespace Melvavel.Tests
             Assert.Equal(255, root.GetInteger("mask"));
             Assert.True(root.GetBool("flag"));
             Assert.Equal(new[] { 1, 31, -3 }, root.GetIntegerList("values"));
+            Assert.Equal(new byte[] { 7, 200 }, root.GetByteList("bytes"));
             Assert.Equal(7, root.GetInteger("missing", 7));
         }
 
@@ -83,6 +104,12 @@ namespace Melvavel.Tests
             Assert.Equal(3, clone.Count);
             Assert.Equal(2.5e12f, clone.Ratio);
             Assert.Equal(new[] { 4, 5 }, clone.Values);
+
+            // an object that writes no fields clones with its defaults
+            Assert.Equal(5, ((Empty)TextClone.CloneBySerialization(new Empty { Count = 1 })).Count);
+            // text that does not parse back reports the parse error
+            Exception error = Assert.Throws<Exception>(() => TextClone.CloneBySerialization(new Sample { Key = "item total" }));
+            Assert.StartsWith("line ", error.Message);
         }
     }
 }

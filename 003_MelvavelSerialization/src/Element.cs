@@ -107,7 +107,7 @@ namespace Melvavel.Serialization
 		{
 			get{
 				if(serialType==SerializedType.INTEGER)
-					return ((string)objValue)!="0";
+					return IntegerValue!=0;
 				if(serialType==SerializedType.STRING)
 					return string.Compare((string)objValue,"true",true)==0;
 				throw new Exception("Current element cannot be converter to bool");
@@ -121,7 +121,9 @@ namespace Melvavel.Serialization
 					throw new Exception("Current element is not a structure");
 				// Small structures keep a linear list and bigger ones a Hashtable, so both layouts
 				// have to be handled. With the list, a missing id returns null and duplicate ids
-				// return the first match.
+				// return the first match. A structure with no children holds neither.
+				if(objValue==null)
+					return null;
 				if(objValue.GetType()==typeof(ArrayList))
 				{
 					foreach(Element e in (ArrayList)objValue)

@@ -137,9 +137,12 @@ internal class Lexor
 	private void UnGet()
 	{
 		iCurrent--;
-		//special case when UnGet called at the beginning of a line
+		//special case when UnGet called at the beginning of a line: the newline is given back
 		if(--iOffset<0)
+		{
 			iOffset=iPreviousOffset;
+			iLine--;
+		}
 	}
 	public int Line
 	{

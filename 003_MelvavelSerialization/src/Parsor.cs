@@ -159,6 +159,11 @@ namespace Melvavel.Serialization
 			Lexor.LexUnits lu;
 			elem.SetType(SerializedType.STRUCTURE);
 			string val=null;
+			// an empty structure, as written for an object with no fields, closes at once
+			lu=lexor.Next(out val);
+			if(lu==Lexor.LexUnits.END_BLOCK)
+				return;
+			lexor.Undo(lu, val);
 			//one or more elements
 			do {
 				_Element(elem);

@@ -29,7 +29,7 @@ namespace Melvavel.Serialization
 			
 			// Deserialize
 			TextDeserializer deserializer = new TextDeserializer(sr);
-			deserializer.Build();
+			if (!deserializer.Build()) throw new Exception(deserializer.Error);
 			Element element = deserializer.GetElement();
 			// Only structures can be cloned, because a plain value at the root has no fields to
 			// copy into.

@@ -191,8 +191,9 @@ namespace Melvavel.Serialization
                     if (type == typeof(int)) { AddIntegerList(id, (int[])o); return; }
                     if (type == typeof(float)) { AddFloatList(id, (float[])o); return; }
                     if (type == typeof(double)) { AddDoubleList(id, (double[])o); return; }
-                    // Arrays whose element type is not matched above are written item by item
-                    // through AddObject.
+                    if (type == typeof(byte)) { AddByteList(id, (byte[])o); return; }
+                    // Arrays of objects are written item by item through AddObject; an array of
+                    // any other value type throws here.
                     AddObjectList(id, (object[])o);
                     return;
                 }

@@ -81,7 +81,8 @@ namespace Ixsavio.Settings
 
             // à partir de là, le buffer est relu à partir du début
             TextDeserializer td = new TextDeserializer(sr);
-            td.Build();
+            if (!td.Build())
+                throw new Exception(td.Error);
             Element elt = td.GetElement();
             if (elt.Type != SerializedType.STRUCTURE)
                 throw new Exception("Element id="+elt.Id+" is not a STRUCTURE(or object)");

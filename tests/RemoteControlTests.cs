@@ -17,12 +17,15 @@ namespace Melvavel.Tests
         TcpListener listener;
 
         // The controller's side: listen, let the device side connect, return the command stream.
-        NetworkStream Connect(CommandAction action)
+        NetworkStream Connect(CommandAction action, DelegateEnd end = null)
         {
-            listener = new TcpListener(IPAddress.Loopback, CommonConstantes.TCP_TEST_PORT);
-            listener.Start();
+            if (listener == null)
+            {
+                listener = new TcpListener(IPAddress.Loopback, CommonConstantes.TCP_TEST_PORT);
+                listener.Start();
+            }
             string error;
-            Assert.True(CommandListener.Start(CommonConstantes.TCP_TEST_PORT, action, null, null, "127.0.0.1", out error), error);
+            Assert.True(CommandListener.Start(CommonConstantes.TCP_TEST_PORT, action, null, end, "127.0.0.1", out error), error);
             return listener.AcceptTcpClient().GetStream();
         }
 
@@ -57,11 +60,15 @@ namespace Melvavel.Tests
         [Fact]
         public void R1_DeviceAnswersCommands()
         {
-            NetworkStream controller = Connect((string name, string value, out string answer) =>
+            int oldEnds = 0, newEnds = 0;
+            CommandAction action = (string name, string value, out string answer) =>
             {
                 answer = name == CommonConstantes.DEPTH ? "depth " + value : string.Empty;
                 return answer.Length > 0;
-            });
+            };
+            Connect(action, () => oldEnds++);
+            // a restart ends the old session, with its own end handler, before the new one runs
+            NetworkStream controller = Connect(action, () => newEnds++);
 
             CommandResponse ok = Send(controller, CommonConstantes.DEPTH, "12 cm");
             Assert.True(ok.Ok);
@@ -71,12 +78,17 @@ namespace Melvavel.Tests
             CommandResponse refused = Send(controller, CommonConstantes.FOCUS, "3");
             Assert.False(refused.Ok);
             Assert.Equal("ERROR", refused.Response);
+            Assert.Equal(1, oldEnds);
+            Assert.Equal(0, newEnds);
         }
 
         [Fact]
         public void R2_FramesAndLutArriveWhole()
         {
             Connect((string name, string value, out string answer) => { answer = value; return true; });
+            // with nobody listening for data there is no data link and nothing to send on
+            Assert.False(CommandListener.OpenDataTransmitter());
+            Assert.False(CommandListener.SendDataOnAck((out byte[] h) => { h = null; return new byte[8]; }, CommonConstantes.Compression.NONE));
             DataReceiver.Start();
             DataReceiver.Start(); // a restart drops the old listener and binds the port again
             Assert.True(CommandListener.OpenDataTransmitter());

@@ -74,6 +74,8 @@ namespace Melvavel.RemoteControl
 		public static void Stop()
 		{
 			Close();
+			// The old command loop ends, with its own end handler, before a new session starts.
+			if(thread!=null && thread!=Thread.CurrentThread) thread.Join();
 			client = null;
 			thread = null;
 			stream = null;
@@ -201,6 +203,7 @@ namespace Melvavel.RemoteControl
 				catch(Exception ex)
 				{
 					Trace ("data stream error:"+ex.Message);
+					CloseDataTransmitter();
 				}
 			}
 			return false;

@@ -302,7 +302,6 @@ namespace Melvavel.RemoteControl
 					}
 
 					byte[] lut = new byte[datalut];
-					exlut = new ExagoLUT(new int[datalut/4],new Size(128,384),new Size(384,384));
 					int npsize = lut.Length;
 					int npoffset=0;
 					int npread;
@@ -314,6 +313,8 @@ namespace Melvavel.RemoteControl
 						npoffset += npread;
 					}
 
+					// The caller's LUT is replaced only once the whole table has arrived.
+					exlut = new ExagoLUT(new int[datalut/4],new Size(128,384),new Size(384,384));
 					for(int i=0;i<exlut.LUT.Length;i++)
 					{
 						exlut.LUT[i] = LittleEndian(lut,i);

@@ -238,7 +238,10 @@ namespace Melvavel.Tests
             int[] frames = { 3, 0, 3, 1, 2, 2 };
             for (int i = 0; i < steps.Length; i++)
             {
+                Bitmap shown = Viewer.Shown(form);
                 steps[i].PerformClick();
+                // the frame shown before is released, not left to the collector
+                Assert.Throws<ArgumentException>(() => shown.Width);
                 Application.DoEvents();
                 Assert.Equal(counters[i], form.labelCineloopCounter.Text);
                 Assert.Equal(Grey(40 + 50 * frames[i]), Viewer.Shown(form).GetPixel(192, 300));

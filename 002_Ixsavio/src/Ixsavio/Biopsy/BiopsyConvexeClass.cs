@@ -173,6 +173,7 @@ namespace Ixsavio.Biopsy
 
             penLine.Dispose();
             dotted_pen.Dispose();
+            brush.Dispose();
 
         }
     }

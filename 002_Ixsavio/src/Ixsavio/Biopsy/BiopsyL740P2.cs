@@ -173,6 +173,7 @@ namespace Ixsavio.Biopsy
             g.DrawLine(penLineDash, pt3.X, pt3.Y, pt4.X, pt4.Y);
             penLine.Dispose();
             penLineDash.Dispose();
+            brushPoint.Dispose();
         }
 
     

@@ -283,12 +283,13 @@ namespace Ixsavio.Settings
         {
             StreamWriter sw = null;
             TextSerializer ser = null;
+            bool bSaved = false;
 
             try
             {
                 sw = new StreamWriter(setting_file);
                 ser = new TextSerializer(S_USERSETTINGS, sw);
-                ser.Serialize(this, SerializedType.STRUCTURE, true);
+                bSaved = ser.Serialize(this, SerializedType.STRUCTURE, true);
             }
             catch (Exception e)
             {
@@ -296,7 +297,7 @@ namespace Ixsavio.Settings
             }
 
             if (sw != null) sw.Close();
-            return true;
+            return bSaved;
         }
 
         /// <summary>
@@ -311,9 +312,10 @@ namespace Ixsavio.Settings
             sbSettings = new System.Text.StringBuilder();
             StringWriter sw = new StringWriter(sbSettings);
             TextSerializer ser = new TextSerializer(S_USERSETTINGS, sw);
+            bool bDone = false;
             try
             {
-                ser.Serialize(this, SerializedType.STRUCTURE, true);
+                bDone = ser.Serialize(this, SerializedType.STRUCTURE, true);
             }
             catch (Exception e)
             {
@@ -321,7 +323,7 @@ namespace Ixsavio.Settings
             }
             
             sw.Close();
-            return true;
+            return bDone;
         }
 
         /// <summary>

@@ -163,8 +163,8 @@ namespace Ixsavio.UserInterface
 
         void InitButton()
         {
-            // Focus on OK button...
-            butOK.Focus();
+            // Focus on OK button, once the dialog is shown
+            ActiveControl = butOK;
 
             switch (eButEnabled)
             {

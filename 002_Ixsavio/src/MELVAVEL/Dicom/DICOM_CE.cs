@@ -462,7 +462,8 @@ namespace Melvavel.Dicom
 		private static void SetLocalError()
 		{
 			// Captures the native error text right away so later native calls cannot overwrite it
-			// before the caller reads it.
+			// before the caller reads it; an error cached by an earlier failure is dropped first.
+			ClearLocalError();
 			strLastErrorString = GetLastErrorString();
 		}
 

@@ -689,6 +689,7 @@ namespace MELVAVEL.ReadClip
                 }
             }
             Stylo.Dispose();
+            graph.Dispose();
             // the focus section is in another procedure
         }
 
@@ -968,7 +969,7 @@ namespace MELVAVEL.ReadClip
             Pen myPen = new Pen(ConstantInterfaceClass.COLORSCALE);
 
             // spead scale in time
-            float fAdd = ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen / Ixsavio.Live.ConfigurationClass.Settings.shScrollSpeed;
+            float fAdd = (float)ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen / Ixsavio.Live.ConfigurationClass.Settings.shScrollSpeed;
             myGraph.DrawLine(myPen, x, y, x + ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen, y);
             float fltTop = x;
             int i;      
@@ -1076,14 +1077,14 @@ namespace MELVAVEL.ReadClip
             Graphics myGraph = Graphics.FromImage((Image)bmpDest);
 
             // the biopsy lines must be computed only in B mode
+            Region myRegion = new Region(ConstantClass.IMAGE_B_AREA);
+            myGraph.Clip = myRegion;
             if ((ConfigurationClass.CurrentConfig.stBLive.bBiopsy) && manageBiopsy.CurrentBiopsy != null)
             {
                 // the guide is flipped within the image it is drawn on
                 BiopsyClass.SetUSRectangle(ConstantClass.IMAGE_B_AREA);
                 manageBiopsy.CurrentBiopsy.Draw(myGraph);
             }
-            Region myRegion = new Region(ConstantClass.IMAGE_B_AREA);
-            myGraph.Clip = myRegion;
         }
         #endregion
     }

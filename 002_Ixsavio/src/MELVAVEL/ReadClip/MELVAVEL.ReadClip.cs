@@ -189,8 +189,7 @@ namespace MELVAVEL.ReadClip
 			// Four bytes per output pixel; width 384 and height 384 give 589,824 bytes.
 			Converter.aiLutScan = new byte[sg.image_size.Width * sg.image_size.Height * 4];
 			
-			BuildScanConverter(ref sg, aiLutScan);
-			return true;
+			return BuildScanConverter(ref sg, aiLutScan) == 0;
 		}
 
 		public static bool SetDisplayAndScale()

@@ -460,7 +460,7 @@ namespace MELVAVEL.ReadClip
                 {
                     byte[] abytCine = new byte[iMSize / 4];
 
-                    int iCineStart = (ConfigurationClass.CurrentConfig.stCommonLive.iYEnd + 1) * ConfigurationClass.CurrentConfig.stCommonLive.iYSizeImageScreen;
+                    int iCineStart = (ConfigurationClass.CurrentConfig.stCommonLive.iYEnd + 1) * ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage);
 
                     // The strip is read back from the displayed bitmap, starting at the row after
                     // iYEnd, across the full width and 192 rows deep. This matches where the
@@ -747,8 +747,8 @@ namespace MELVAVEL.ReadClip
                         fs.Read(abytCineMData, 0, iOff);
 
                         // The strip is drawn starting at the row just below iYEnd. The offset is
-                        // the row count times iYSizeImageScreen.
-                        int iCineStart = (ConfigurationClass.CurrentConfig.stCommonLive.iYEnd + 1) * ConfigurationClass.CurrentConfig.stCommonLive.iYSizeImageScreen;
+                        // the row count times the row width, as in playback.
+                        int iCineStart = (ConfigurationClass.CurrentConfig.stCommonLive.iYEnd + 1) * ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage);
                         DrawShades(iCineStart, abytCineMData, 0, ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage),
                             0, 192);
                     }
@@ -1191,7 +1191,9 @@ namespace MELVAVEL.ReadClip
                     return;
                 }
 
-                bmpDestGraphics = new Bitmap(ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage), 385, PixelFormat.Format8bppIndexed);
+                // The blank bitmaps made above give way to the frame.
+                bmpDestGraphics.Dispose();
+                bmpUSImage.Dispose();
                 lock (bmpDestCine)
                 {
                     bmpDestGraphics = (Bitmap)bmpDestCine.Clone();
@@ -1211,7 +1213,8 @@ namespace MELVAVEL.ReadClip
                 }
 
                 // This keeps a copy of the last composed frame for export, until the next refresh
-                // replaces it.
+                // replaces and releases it.
+                if (bmpDestImage != null) bmpDestImage.Dispose();
                 bmpDestImage = new Bitmap(bmpUSImage);
             }
             bmpUSImage.Dispose();

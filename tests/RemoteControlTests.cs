@@ -66,8 +66,9 @@ namespace Melvavel.Tests
                 answer = name == CommonConstantes.DEPTH ? "depth " + value : string.Empty;
                 return answer.Length > 0;
             };
-            Connect(action, () => oldEnds++);
-            // a restart ends the old session, with its own end handler, before the new one runs
+            Assert.True(Send(Connect(action, () => oldEnds++), CommonConstantes.DEPTH, "1 cm").Ok);
+            // a restart ends the old session, waiting for its next command, with its own end
+            // handler, before the new one runs
             NetworkStream controller = Connect(action, () => newEnds++);
 
             CommandResponse ok = Send(controller, CommonConstantes.DEPTH, "12 cm");

@@ -60,12 +60,13 @@ namespace Melvavel.RemoteControl.Communication
 	    public static ReadResult WaitText(NetworkStream stream,int max, int timeout)
 		{
 			 ReadResult result = new ReadResult(max,stream);
-			 if(stream.CanTimeout)
-			 {
-				stream.ReadTimeout = timeout;
-			 }
 			 try
 			 {
+				 // a stream already closed by Stop fails here, as a read would
+				 if(stream.CanTimeout)
+				 {
+					stream.ReadTimeout = timeout;
+				 }
 				 result.BytesRead = stream.Read(result.Buffer,0,result.Buffer.Length);
 			 }
 			 catch(Exception ex)

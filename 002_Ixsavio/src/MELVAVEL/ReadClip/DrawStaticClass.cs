@@ -578,6 +578,7 @@ namespace MELVAVEL.ReadClip
             if (fAdd > 385f)
             {
                 // marks too far apart
+                Stylo.Dispose();
                 return;
             }
 
@@ -766,6 +767,7 @@ namespace MELVAVEL.ReadClip
                 }
             }      
             myPen.Dispose();      
+            myGraph.Dispose();
         }
 
         /// <summary>
@@ -807,6 +809,7 @@ namespace MELVAVEL.ReadClip
                 // the position from the bottom edge and applies the same test at the top.
                 if (yFocus > (ConfigurationClass.HeightImage + y))
                 {
+                    myGraph.Dispose();
                     return;
                 }
             }
@@ -817,6 +820,7 @@ namespace MELVAVEL.ReadClip
 
                 if (yFocus < (iTemp - ConfigurationClass.HeightImage))
                 {
+                    myGraph.Dispose();
                     return;
                 }
             }
@@ -829,6 +833,8 @@ namespace MELVAVEL.ReadClip
             // line and 9 pixels above the focus y.
             myGraph.DrawString(strFocusMarker, myFontMarker, myBrushFocusMarker, x + 3, yFocus - 9);
             myBrushFocusMarker.Dispose();
+            myFontMarker.Dispose();
+            myGraph.Dispose();
         }
         
         /// <summary>
@@ -864,6 +870,7 @@ namespace MELVAVEL.ReadClip
                 myGraph.DrawLine(myPen, x, y_temp, x + 3, y_temp);
             }
             myPen.Dispose();
+            myGraph.Dispose();
         }
         
         /// <summary>
@@ -910,6 +917,7 @@ namespace MELVAVEL.ReadClip
                 {
                     if (fltPositiveValue > 100)
                     {
+                        myGraph.Dispose();
                         return;
                     }
                     unit = "m/s";
@@ -947,6 +955,7 @@ namespace MELVAVEL.ReadClip
             }
             myFont.Dispose();
             myBrush.Dispose();
+            myGraph.Dispose();
         }
         
         /// <summary>
@@ -982,6 +991,7 @@ namespace MELVAVEL.ReadClip
                 i = (int)(fltTop - 0.5);                
             }
             myPen.Dispose();
+            myGraph.Dispose();
         }
         
         /// <summary>
@@ -1001,6 +1011,7 @@ namespace MELVAVEL.ReadClip
             int y_pos = ConfigurationClass.PWBaselineY;
             myGraph.DrawLine(myPen, 0, y_pos, ConstantClass.IMAGE_PW_AREA.Width, y_pos);
             myPen.Dispose();
+            myGraph.Dispose();
         }
         
         /// <summary>
@@ -1031,6 +1042,7 @@ namespace MELVAVEL.ReadClip
             //  draw on clip
             myGraph.DrawLine(myPen, Cur_Ref_x, Cur_Ref_y, SegCross_Y2, Cur_limit_y);
             myPen.Dispose();
+            myGraph.Dispose();
         }
 
         /// <summary>
@@ -1049,6 +1061,7 @@ namespace MELVAVEL.ReadClip
             ReadClip.graphGate.Visible = true;
             ReadClip.graphGate.UpdateParametersGate(ConfigurationClass.CurrentConfig.stPWDLive.iGatePosition, ConfigurationClass.CurrentConfig.stPWDLive.iGateSize, ConfigurationClass.CurrentConfig.stPWDLive.iLinePosition, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue, ConfigurationClass.CurrentConfig.stCommonLive.Steering, ConfigurationClass.CurrentConfig.stPWDLive.shAngle);
             ReadClip.graphGate.Draw(myGraph);
+            myGraph.Dispose();
         }
 
         /// <summary>
@@ -1067,6 +1080,7 @@ namespace MELVAVEL.ReadClip
             ReadClip.CFMBox.Visible = true;
             ReadClip.CFMBox.InitParametersCFMBox(ConfigurationClass.CurrentConfig.stCFMLive, ConfigurationClass.stProbes.bLinear, ConfigurationClass.PixelValue);
             ReadClip.CFMBox.Draw(myGraph);
+            myGraph.Dispose();
         }
 
         /// <summary>

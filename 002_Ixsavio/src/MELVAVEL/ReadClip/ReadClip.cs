@@ -288,6 +288,8 @@ namespace MELVAVEL.ReadClip
             // caller gives up.
             if (bmpDestImage == null)
             {
+                GraphFinalBmp.Dispose();
+                FinalBmp.Dispose();
                 return null;
             }
 
@@ -330,6 +332,8 @@ namespace MELVAVEL.ReadClip
                 GraphFinalBmp.DrawString(labelDepth.Text, label_font, STextBrush, X_LABEL_RIGHT, ConfigurationClass.CurrentConfig.stCommonLive.iYSizeImageScreen + LABEL_SPACE_Y - LABEL_INTER_SPACE);
 
             GraphFinalBmp.Dispose();
+            label_font.Dispose();
+            STextBrush.Dispose();
 
             return FinalBmp;
         }
@@ -381,6 +385,7 @@ namespace MELVAVEL.ReadClip
                     SaveFileInfos(strSaveFile, strOpenFile);       //File image
                 }
             }
+            FinalBmp.Dispose();
         }
         /******************************************************/
         private bool SaveFileInfos(string FiletoSave, string FileCine)
@@ -505,6 +510,8 @@ namespace MELVAVEL.ReadClip
             }
             finally
             {
+                if (BinReader != null) BinReader.Close();
+                if (fsRead != null) fsRead.Close();
                 if (fsWrite != null) fsWrite.Close();
                 if (BinWriter != null) BinWriter.Close();
             }
@@ -1188,6 +1195,9 @@ namespace MELVAVEL.ReadClip
 
                 if (bmpDestCine == null)
                 {
+                    bmpUSImage.Dispose();
+                    bmpDestGraphics.Dispose();
+                    GraphDraw.Dispose();
                     return;
                 }
 
@@ -1385,8 +1395,8 @@ namespace MELVAVEL.ReadClip
             if (bmpDestColorScale != null)
             {
                 GraphDraw.DrawImage(bmpDestColorScale, ConstantClass.XUScineOff(ConfigurationClass.LargeImage) - 8, 72);
-                GraphDraw.Dispose();
             }
+            GraphDraw.Dispose();
         }
         public void DrawOverLines()
         {
@@ -1399,6 +1409,7 @@ namespace MELVAVEL.ReadClip
             {
                 GraphDraw.DrawImage(bmpDestGraphics, iXM_PW_Line, iYM_PW_Line);
             }
+            GraphDraw.Dispose();
         }
         public void DrawRightScale()
         {

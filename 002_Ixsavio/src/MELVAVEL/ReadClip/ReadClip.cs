@@ -1181,8 +1181,6 @@ namespace MELVAVEL.ReadClip
             lock (lockRefresh)
             {
                 GraphDraw = CreateGraphics();
-                bmpDestGraphics = new Bitmap(ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage), 385, PixelFormat.Format8bppIndexed);
-                bmpUSImage = new Bitmap(bmpDestGraphics);
 
                 if (bmpOpenFile != null)
                 {
@@ -1195,15 +1193,10 @@ namespace MELVAVEL.ReadClip
 
                 if (bmpDestCine == null)
                 {
-                    bmpUSImage.Dispose();
-                    bmpDestGraphics.Dispose();
                     GraphDraw.Dispose();
                     return;
                 }
 
-                // The blank bitmaps made above give way to the frame.
-                bmpDestGraphics.Dispose();
-                bmpUSImage.Dispose();
                 lock (bmpDestCine)
                 {
                     bmpDestGraphics = (Bitmap)bmpDestCine.Clone();

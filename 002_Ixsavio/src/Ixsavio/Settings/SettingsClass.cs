@@ -66,41 +66,7 @@ namespace Ixsavio.Settings
         /// <returns></returns>
         private static object clone_by_serialization(object o)
         {
-            // buffers
-            MemoryStream ms   = new MemoryStream();
-            StreamWriter sw   = new StreamWriter(ms);
-            StreamReader sr   = new StreamReader(ms);
-
-            TextSerializer ts = new TextSerializer("this", sw);
-            ts.Serialize(o, SerializedType.STRUCTURE, false);
-
-            sw.Flush();
-            // The writer must be flushed and the shared stream rewound to position 0. Without this
-            // the reader starts at the end and sees no text.
-            sr.BaseStream.Position = 0;
-
-            // à partir de là, le buffer est relu à partir du début
-            TextDeserializer td = new TextDeserializer(sr);
-            if (!td.Build())
-                throw new Exception(td.Error);
-            Element elt = td.GetElement();
-            if (elt.Type != SerializedType.STRUCTURE)
-                throw new Exception("Element id="+elt.Id+" is not a STRUCTURE(or object)");
-
-            Type type = o.GetType();
-            // Deserialization needs a fresh instance, so the cloned type must have a public
-            // parameterless constructor. Otherwise an exception is thrown.
-            ConstructorInfo ci = type.GetConstructor(new Type[] { });
-            if (ci == null)
-                throw new Exception("Object "+type.ToString()+" has NO default constructor");
-            
-            object o1 = ci.Invoke(null);
-            ((ITextSerialize)o1).TextDeserialize(elt, null);
-
-            sw.Close();
-            sr.Close();
-            
-            return o1;
+            return TextClone.CloneBySerialization(o);
         }
 
         /// <summary>

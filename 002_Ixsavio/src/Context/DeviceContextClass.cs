@@ -183,8 +183,7 @@ namespace Context
             /// </summary>
             public DeviceContextDataClass Clone()
             {
-                DeviceContextDataClass newObj;
-                newObj = (DeviceContextDataClass)this.MemberwiseClone();
+                DeviceContextDataClass newObj = (DeviceContextDataClass)this.MemberwiseClone();
                 return newObj;
             }
 

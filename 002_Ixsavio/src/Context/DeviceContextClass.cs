@@ -232,10 +232,11 @@ namespace Context
             /// </summary>
             public bool Serialize(string file)
             {
-                StreamWriter writer = new StreamWriter(file);
-                TextSerializer serializer = new TextSerializer(S_DEVICECONTEXT, writer);
-                serializer.Serialize(this, SerializedType.STRUCTURE, true);
-                writer.Close();
+                using (StreamWriter writer = new StreamWriter(file))
+                {
+                    TextSerializer serializer = new TextSerializer(S_DEVICECONTEXT, writer);
+                    serializer.Serialize(this, SerializedType.STRUCTURE, true);
+                }
 
                 return true;
             }

@@ -87,20 +87,18 @@ namespace Ixsavio
                 // it, so it reports whether the file was there beforehand and the header is
                 // written only once per new file.
                 bool bNewFile = !fi.Exists;
-                StreamWriter sw = new StreamWriter(path, true); 
-                if (bNewFile)
+                using (StreamWriter sw = new StreamWriter(path, true))
                 {
-                    sw.WriteLine(" TRACE : " + System.DateTime.Today.ToShortDateString() + " " + System.DateTime.Now.ToShortTimeString());
-                    sw.WriteLine(" EXAGO V : ");
+                    if (bNewFile)
+                    {
+                        sw.WriteLine(" TRACE : " + System.DateTime.Today.ToShortDateString() + " " + System.DateTime.Now.ToShortTimeString());
+                        sw.WriteLine(" EXAGO V : ");
+                        sw.WriteLine();
+                    }
+                    // Writing of TITLE : Trace
+                    sw.WriteLine(title + " : " + text);
                     sw.WriteLine();
                 }
-                // Writing of TITLE : Trace
-                sw.WriteLine(title + " : " + text);
-                sw.WriteLine();
-              
-                // Close is skipped if a write throws, leaving the file open until the writer is
-                // collected.
-                sw.Close();
             }
             catch
             {

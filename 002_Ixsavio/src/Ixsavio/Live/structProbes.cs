@@ -886,16 +886,16 @@ namespace Ixsavio.Live
     #endregion
 
     /// <summary>
-    /// Overwrites file. The writer is not closed if Serialize throws.
+    /// Overwrites file. The writer is closed also if Serialize throws.
     /// </summary>
     public bool Serialize(string file)
     {
-      System.IO.StreamWriter writer = new System.IO.StreamWriter(file);
-      TextSerializer serializer = new TextSerializer("probe", writer);
-      bool bBeautify = true;
-      bool res = serializer.Serialize(this, SerializedType.STRUCTURE, bBeautify);
-      writer.Close();
-      return res;
+      using (System.IO.StreamWriter writer = new System.IO.StreamWriter(file))
+      {
+        TextSerializer serializer = new TextSerializer("probe", writer);
+        bool bBeautify = true;
+        return serializer.Serialize(this, SerializedType.STRUCTURE, bBeautify);
+      }
     }
 
     public bool Deserialize(ushort ushID)

@@ -83,12 +83,11 @@ namespace Melvavel.Dicom
             }
             public bool Serialize(string file)
             {
-                // The writer is not in a using block, so an exception thrown during Serialize
-                // leaves the file open until the object is finalized.
-                StreamWriter w = new StreamWriter(file);
-                TextSerializer s = new TextSerializer(DICOM, w);
-                s.Serialize(this, SerializedType.STRUCTURE, true);
-                w.Close();
+                using (StreamWriter w = new StreamWriter(file))
+                {
+                    TextSerializer s = new TextSerializer(DICOM, w);
+                    s.Serialize(this, SerializedType.STRUCTURE, true);
+                }
                 return true;
             }
             public void TextSerialize(ISerializer serializer)

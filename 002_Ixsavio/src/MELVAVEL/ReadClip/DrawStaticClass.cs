@@ -484,12 +484,11 @@ namespace MELVAVEL.ReadClip
                 // 61 from row 1, down to 1, and then 0.
                 if (i % ratio == 0)
                 {
-                    // Once a downward step would go below zero the index is clamped at 0. Because
-                    // the loop ends at imgHeight, the index stays inside the 64 entries the steps
-                    // imply.
+                    // Once a downward step would go below zero the index is clamped at 0, and an
+                    // upward CFM step stops at 127, the last colour-flow entry.
                     if (r >= 64 / Nb_color)
                     {
-                        r += steps * 64 / Nb_color;
+                        r = Math.Min(r + steps * 64 / Nb_color, 127);
                     }
                     else
                     {

@@ -199,12 +199,13 @@ namespace MELVAVEL.ReadClip
 		/// </summary>
 		public bool Serialize(string file)
 		{            
-			// The writer is not closed if serialization throws; the file is overwritten when it
+			// The writer is closed also if serialization throws; the file is overwritten when it
 			// exists.
-			System.IO.StreamWriter writer = new System.IO.StreamWriter(file); 
-			TextSerializer serializer = new TextSerializer(S_PATIENT, writer);
-			serializer.Serialize(this, SerializedType.STRUCTURE, true);
-			writer.Close();
+			using (System.IO.StreamWriter writer = new System.IO.StreamWriter(file))
+			{
+				TextSerializer serializer = new TextSerializer(S_PATIENT, writer);
+				serializer.Serialize(this, SerializedType.STRUCTURE, true);
+			}
 
 			return true;
 		}

@@ -116,10 +116,10 @@ namespace MELVAVEL.ReadClip {
 		//
 		//=============================================================================
 		public bool Serialize(string file) {
-			StreamWriter stream = new StreamWriter(file);
-			TextSerializer serializer = new TextSerializer("PresetDataClass", stream);
-			serializer.Serialize(this, SerializedType.STRUCTURE, true);
-			stream.Close();
+			using (StreamWriter stream = new StreamWriter(file)) {
+				TextSerializer serializer = new TextSerializer("PresetDataClass", stream);
+				serializer.Serialize(this, SerializedType.STRUCTURE, true);
+			}
 			return true;
 		}
 

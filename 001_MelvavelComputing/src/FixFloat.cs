@@ -77,8 +77,8 @@ namespace Melvavel.Computing
         /// between int and long arithmetic.
         /// </summary>
         private const int MASK_FAST_DIV = -2097152;
-        private const float K_FLOAT = (float)K_INT;
-        private const float K_DIGIT_F = (float)K_DIGIT;
+        private const float K_FLOAT = K_INT;
+        private const float K_DIGIT_F = K_DIGIT;
         private const float K_TO_FLOAT = (1.0f / K_INT);
 
         /// <summary>
@@ -272,9 +272,9 @@ namespace Melvavel.Computing
         {
             // Returns zero for zero and for any negative input, so Sqrt never fails on negatives
             // and never divides by zero in the Newton loops below.
-            int a2 = a.Value;
-            if (a2 <= 0) return new FixFloat();
-            // Binary search over bit positions for the highest set bit of a2: s halves 16, 8, 4, 2
+            int guess = a.Value;
+            if (guess <= 0) return new FixFloat();
+            // Binary search over bit positions for the highest set bit of the raw value: s halves 16, 8, 4, 2
             // while lc moves up or down, ending near the top bit index.
             uint s = 16;
             uint lc = s;
@@ -282,7 +282,7 @@ namespace Melvavel.Computing
             {
                 uint b = ((uint)((1 << (int)s) - 1) << (int)lc);
                 s >>= 1;
-                if ((a2 & b) != 0)
+                if ((guess & b) != 0)
                 {
                     lc += s;
                 }
@@ -296,15 +296,15 @@ namespace Melvavel.Computing
             int l = (int)lc + 1;
             // When the value is at least 1.0, the guess averages 1.0 scaled up and the value
             // scaled down by half the extra bits; otherwise the reverse scaling is used.
-            if ((a2 & MASK_INT) != 0)
+            if ((guess & MASK_INT) != 0)
             {
                 int d = ((l - SHIFT) >> 1);
-                a2 = ((VALUE_1 << d) + (a2 >> d)) >> 1;
+                guess = ((VALUE_1 << d) + (guess >> d)) >> 1;
             }
             else
             {
                 int d = ((SHIFT - l) >> 1);
-                a2 = ((VALUE_1 >> d) + (a2 << d)) >> 1;
+                guess = ((VALUE_1 >> d) + (guess << d)) >> 1;
             }
 
             // The mask keeps only bits 21 and up, so this branch runs for raw values below 2^21;
@@ -313,27 +313,27 @@ namespace Melvavel.Computing
             {
                 // The raw root of raw value v is sqrt(v << SHIFT), e.g. 4.0 is 4096, 4096 << 10 =
                 // 4194304, whose root 2048 is 2.0.
-                int a3 = a.Value << SHIFT;
-                int a4;
+                int scaled = a.Value << SHIFT;
+                int last;
                 do
                 {
-                    a4 = a2;
-                    a2 = (a4 + a3 / a4) >> 1;
-                } while ((((uint)a2) & (~((uint)1))) != (((uint)a4) & (~((uint)1))));
+                    last = guess;
+                    guess = (last + scaled / last) >> 1;
+                } while (((uint)guess & ~1u) != ((uint)last & ~1u));
             }
             else
             {
                 // Larger inputs would overflow int after the shift, so the dividend is held in a
                 // long.
-                long a3 = (long)a.Value << SHIFT;
-                int a4;
+                long scaled = (long)a.Value << SHIFT;
+                int last;
                 do
                 {
-                    a4 = a2;
-                    a2 = (a4 + (int)(a3 / a4)) >> 1;
-                } while ((((uint)a2) & (~((uint)1))) != (((uint)a4) & (~((uint)1))));
+                    last = guess;
+                    guess = (last + (int)(scaled / last)) >> 1;
+                } while (((uint)guess & ~1u) != ((uint)last & ~1u));
             }
-            return new FixFloat(a2);
+            return new FixFloat(guess);
         }
 
         public override string ToString()
@@ -352,7 +352,7 @@ namespace Melvavel.Computing
         private const int SHIFT = 30;
         private const int K_INT = 1 << SHIFT;
         private const int MASK_INT = -K_INT;
-        private const double K_DOUBLE = (double)K_INT;
+        private const double K_DOUBLE = K_INT;
 
         public int Value;
 

@@ -290,15 +290,15 @@ namespace Ixsavio.Live
             serializer.AddInteger("GateSize", iGateSize);
             serializer.AddInteger("GatePosition", iGatePosition);
             serializer.AddInteger("LinePosition", iLinePosition);
-            serializer.AddInteger("Angle", (int)shAngle);
-            serializer.AddInteger("PrfNumber", (int)bytPrfNumber);
-            serializer.AddInteger("BaselineNumber", (int)bytBaselineNumber);
+            serializer.AddInteger("Angle", shAngle);
+            serializer.AddInteger("PrfNumber", bytPrfNumber);
+            serializer.AddInteger("BaselineNumber", bytBaselineNumber);
             serializer.AddInteger("Volume", iVolume);
-            serializer.AddInteger("FrequencyNumber", (int)bytFrequencyNumber);
+            serializer.AddInteger("FrequencyNumber", bytFrequencyNumber);
             serializer.AddBool("Invert", bInvert);
-            serializer.AddInteger("Filter", (int)bytFilter);
-            serializer.AddInteger("PowerNumber", (int)bytPowerNumber);
-            serializer.AddInteger("Gain", (int)sbytGain);
+            serializer.AddInteger("Filter", bytFilter);
+            serializer.AddInteger("PowerNumber", bytPowerNumber);
+            serializer.AddInteger("Gain", sbytGain);
             serializer.AddInteger("NbCycle", iBurst);
         }
         public void TextDeserialize(Element element, object context)
@@ -450,14 +450,14 @@ namespace Ixsavio.Live
             serializer.AddInteger("BoxSize", iBoxSize);
             serializer.AddInteger("BoxLinePosition", iBoxLinePosition);
             serializer.AddInteger("BoxNbOfLines", iBoxNbOfLines);
-            serializer.AddInteger("PrfNumber", (int)bytPrfNumber);
-            serializer.AddInteger("FrequencyNumber", (int)bytFrequencyNumber);
+            serializer.AddInteger("PrfNumber", bytPrfNumber);
+            serializer.AddInteger("FrequencyNumber", bytFrequencyNumber);
             serializer.AddBool("Invert", bInvert);
-            serializer.AddInteger("WallFilter", (int)bytWallFilter);
-            serializer.AddInteger("PowerNumber", (int)bytPowerNumber);
-            serializer.AddInteger("Gain", (int)sbytGain);
-            serializer.AddInteger("Persistence", (int)bytPersistence);
-            serializer.AddInteger("Sensitivity", (int)bytSensitivity);
+            serializer.AddInteger("WallFilter", bytWallFilter);
+            serializer.AddInteger("PowerNumber", bytPowerNumber);
+            serializer.AddInteger("Gain", sbytGain);
+            serializer.AddInteger("Persistence", bytPersistence);
+            serializer.AddInteger("Sensitivity", bytSensitivity);
             serializer.AddInteger("ThresholdFilter1", iThresholdFilter1);
             serializer.AddInteger("ThresholdFilter2", iThresholdFilter2);
             serializer.AddInteger("ThresholdFilter3", iThresholdFilter3);
@@ -470,8 +470,8 @@ namespace Ixsavio.Live
             serializer.AddInteger("ThresholdPowerHPF", iThresholdPowerHPF);
             serializer.AddInteger("LpfBW", iLpfBW);
             serializer.AddInteger("LpfDelay", iLpfDelay);
-            serializer.AddInteger("Multiline", (int)bytMultiLine);
-            serializer.AddInteger("PacketSize", (int)bytPacketSize);
+            serializer.AddInteger("Multiline", bytMultiLine);
+            serializer.AddInteger("PacketSize", bytPacketSize);
         }
         public void TextDeserialize(Element element, object context)
         {

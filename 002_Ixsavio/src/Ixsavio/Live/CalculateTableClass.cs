@@ -53,7 +53,7 @@ namespace Ixsavio.Live
                     iYEnd = ConfigurationClass.CurrentConfig.stCommonLive.iYSizeImageScreen;
                     iRadius = iXOffsetA;
                     iSwing = iRadiusA;
-                    fltXOffset = (float)iRadius;
+                    fltXOffset = iRadius;
                 }
                 else
                 {
@@ -64,12 +64,12 @@ namespace Ixsavio.Live
                     if (bBBSide == false)
                     {
                         iXStart = 0;
-                        fltXOffset = (float)iRadius;
+                        fltXOffset = iRadius;
                     }
                     else
                     {
                         iXStart = iXOffsetA;
-                        fltXOffset = (float)iRadius;
+                        fltXOffset = iRadius;
                     }
                     iXEnd = iXStart + 2 * iSwing;
                 }
@@ -85,7 +85,7 @@ namespace Ixsavio.Live
                 iSwing = iRadiusA;
                 iMaxNumberSample = 192;
 
-                fltXOffset = (float)iRadius;
+                fltXOffset = iRadius;
             }
 
             stScan.bLinear = bLinear;
@@ -148,8 +148,8 @@ namespace Ixsavio.Live
             int iXOffset = 0;
             double dblXCenter, dblXCenter2, dblDepthPixel;
             double dblAngle, dblRadius, dblRadiusXY0;
-            double dblXTmp, dblYTmp, dblXOutTmp, dblYOutTmp;
-            int iHeight, iHeightArc;
+            double dblXTmp;
+            int iHeight;
             int[] iSwing = new int[NumberLines], iSpeedSoundScaled = new int[NumberLines];
 
             iStartLinePosition = 0;
@@ -202,7 +202,7 @@ namespace Ixsavio.Live
             int iLineNumber1;
             double dblA;
             double dblL;
-            double dblAngleTmp = 0.0, dblSin = 0.0, dblCos = 0.0;
+            double dblSin = 0.0, dblCos = 0.0;
             double dblRadiusAngle = 0.0, dblRadiusX = 0.0, dblRadiusY = 0.0;
             double dblHeightAngle, dblHeightX;
 
@@ -224,7 +224,7 @@ namespace Ixsavio.Live
             if (bLinear == true)
             {
                 dblDepthPixel = (double)(ConfigurationClass.stProbes.RadiusImage / dblPixelValue);
-                dblRadiusAngle = dblDepthPixel / (double)(NumberLines - 1);
+                dblRadiusAngle = dblDepthPixel / (NumberLines - 1);
                 // Lines are filled outward from the centre line 63. Line 63 is written twice on
                 // the first pass, then the iterations move one line right and one line left each,
                 // so the 64 passes cover indices 0 to 126.
@@ -233,18 +233,18 @@ namespace Ixsavio.Live
                 for (int iX = (iLineNumber / 2), iXmirror = 0; iXmirror <= iX; iXmirror++)
                 {
                     iX0[iLineNumber0] = (int)(dblXCenter2 + (dblRadiusAngle * iXmirror) + 0.5);
-                    iY0[iLineNumber0] = (int)0;
-                    iX1[iLineNumber0] = (int)iX0[iLineNumber0];
-                    iY1[iLineNumber0] = (int)iHeight;
+                    iY0[iLineNumber0] = 0;
+                    iX1[iLineNumber0] = iX0[iLineNumber0];
+                    iY1[iLineNumber0] = iHeight;
                     iSwing[iLineNumber0] = 0;
                     iSpeedSoundScaled[iLineNumber0] = (int)(dblL + 0.5);
 
                     iX0[iLineNumber1] = (int)(dblXCenter2 - (dblRadiusAngle * iXmirror) + 0.5);
-                    iY0[iLineNumber1] = (int)iY0[iLineNumber0];
-                    iX1[iLineNumber1] = (int)iX0[iLineNumber1];
-                    iY1[iLineNumber1] = (int)iY1[iLineNumber0];
-                    iSwing[iLineNumber1] = (int)iSwing[iLineNumber0];
-                    iSpeedSoundScaled[iLineNumber1] = (int)iSpeedSoundScaled[iLineNumber0];
+                    iY0[iLineNumber1] = iY0[iLineNumber0];
+                    iX1[iLineNumber1] = iX0[iLineNumber1];
+                    iY1[iLineNumber1] = iY1[iLineNumber0];
+                    iSwing[iLineNumber1] = iSwing[iLineNumber0];
+                    iSpeedSoundScaled[iLineNumber1] = iSpeedSoundScaled[iLineNumber0];
                     // The first left-hand line that touches or crosses the screen's left edge sets
                     // the first visible line. Later lines are not checked once it has been set.
                     if (iX0[iLineNumber1] <= 0 && iStartLinePosition == 0)
@@ -300,11 +300,11 @@ namespace Ixsavio.Live
                     iSpeedSoundScaled[iLineNumber0] = (int)(dblTmp + 0.5);
 
                     iX0[iLineNumber1] = (int)(dblXCenter0 - dblHeightAngle + 0.5);
-                    iY0[iLineNumber1] = (int)(iY0[iLineNumber0]);
+                    iY0[iLineNumber1] = iY0[iLineNumber0];
                     iX1[iLineNumber1] = (int)(dblXCenter0 - dblRadiusX + 0.5);
-                    iY1[iLineNumber1] = (int)(iY1[iLineNumber0]);
-                    iSwing[iLineNumber1] = (int)(iSwing[iLineNumber0]);
-                    iSpeedSoundScaled[iLineNumber1] = (int)(iSpeedSoundScaled[iLineNumber0]);
+                    iY1[iLineNumber1] = iY1[iLineNumber0];
+                    iSwing[iLineNumber1] = iSwing[iLineNumber0];
+                    iSpeedSoundScaled[iLineNumber1] = iSpeedSoundScaled[iLineNumber0];
                     if (iX0[iLineNumber1] <= 0 && iStartLinePosition == 0)
                         iStartLinePosition = iLineNumber1 + 1;
 
@@ -319,12 +319,10 @@ namespace Ixsavio.Live
 
         private static void ScanConverterCalc(float fltStart, bool bLinear, float fltHalfOfAngle, int iYStart, int iYEnd, float fltY0, int iXStart, int iXEnd, int iSwing, float fltXOffset, float fltIncTheta, float fltLinearStep, bool bUpDown, bool bLeftRight)
         {
-            int iXSample, iYSample, iXM, iXP;
+            int iYSample, iXM, iXP;
             int iValue1, iValue1Tmp;
-            short iValue2;
             float fltTheta, fltIter;
-            int iLineNumber, iLineNumberP, iIndexShift, iIndexShiftP;
-            float fltValue1Tmp;
+            int iLineNumber, iLineNumberP, iIndexShift;
             float fltSampleT = fltStart;
 
             // Array.Initialize does not clear a short[,]; it only runs element constructors. Cells
@@ -346,11 +344,11 @@ namespace Ixsavio.Live
                 }
 
                 int iY0 = (int)(iYStart + fltY0);
-                int iX0 = (int)iXStart + iSwing;
+                int iX0 = iXStart + iSwing;
                 // The centre X, also scaled by 4096, so that iShiftSample is a pixel X position in
                 // the same 12-bit fixed point as (iXP << 12).
                 int iOffset = (int)(fltXOffset * 4096); // position 1 over 1
-                int iDistanceBetweenXandXM = (int)((iSwing) * 2);
+                int iDistanceBetweenXandXM = (iSwing) * 2;
 
                 // iShiftSample[n] is the X where line n crosses the current row. That is the
                 // centre plus (Y0 + row) times tan theta. Y0 puts the virtual apex above the image
@@ -364,18 +362,18 @@ namespace Ixsavio.Live
 
                 for (iYSample = iYStart; iYSample < iYEnd; iYSample++)
                 {
-                    iXM = ((int)iXStart + iDistanceBetweenXandXM - 1);
-                    iXP = (int)iXStart;
+                    iXM = (iXStart + iDistanceBetweenXandXM - 1);
+                    iXP = iXStart;
                     // These pixels lie left of the first beam line on this row. They are marked
                     // with index NumberLines (127) and weight 0 as "no data", and the matching
                     // mirrored pixel on the right is marked the same.
                     while (((iXP << 12) < iShiftSample[0]) && iXP < iX0)
                     {
-                        fp[iXP, iYSample] = (short)0;
-                        x1[iXP, iYSample] = (short)NumberLines;
+                        fp[iXP, iYSample] = 0;
+                        x1[iXP, iYSample] = NumberLines;
 
-                        fp[iXM, iYSample] = (short)0;
-                        x1[iXM, iYSample] = (short)NumberLines;
+                        fp[iXM, iYSample] = 0;
+                        x1[iXM, iYSample] = NumberLines;
 
                         iXP += 1;
                         iXM -= 1;
@@ -432,7 +430,7 @@ namespace Ixsavio.Live
                     // Lines that fall left of the screen get -1, and iLineNumberP counts them so
                     // that the search below begins at the first visible line.
                     if (fltSampleT >= 0)
-                        fltSample[iLineNumber] = (float)fltSampleT;
+                        fltSample[iLineNumber] = fltSampleT;
                     else
                     {
                         fltSample[iLineNumber] = -1;
@@ -441,7 +439,7 @@ namespace Ixsavio.Live
                     fltSampleT += fltLinearStep;
                 }
 
-                iXP = (int)iXStart;
+                iXP = iXStart;
                 for (; iXP < (iXStart + iSwing); iXP++)
                 {
                     iValue1 = 0;
@@ -482,7 +480,7 @@ namespace Ixsavio.Live
                 // index starts at 1 and counts from row 0, not from iYStart.
                 for (iYSample = iYStart + 1; iYSample < iYEnd; iYSample++)
                 {
-                    for (iXP = (int)iXStart; iXP < (iXStart + iSwing * 2); iXP++)
+                    for (iXP = iXStart; iXP < (iXStart + iSwing * 2); iXP++)
                     {
                         fp[iXP, iIndexShift] = fp[iXP, 0];
                         x1[iXP, iIndexShift] = x1[iXP, 0];
@@ -547,9 +545,9 @@ namespace Ixsavio.Live
         /// </summary>
         public static void CfmConverterCalc(bool bLinear, structCfmConverter stCfm, structScanConverter stScan)
         {
-            int iXP, iYP, iXSample, iYSample, iXM;
-            int iValue1, iValue2;
-            float fltTheta, fltIter;
+            int iYP, iXSample, iYSample, iXM;
+            int iValue1;
+            float fltTheta;
             int iLineNumber, iLineNumberP, iIndexShift, iIndexShiftP;
             float fltValue1Tmp;
 
@@ -581,7 +579,7 @@ namespace Ixsavio.Live
                         fltSample[iLineNumber] = (iYSample + stCfm.fltY0) * fltTanTheta[iLineNumber] + stScan.fltXOffset;
                     }
                     iXM = 0;
-                    for (iXSample = stCfm.iCfmXStart; iXSample < (int)stCfm.iCfmXEnd; iXSample += 2)
+                    for (iXSample = stCfm.iCfmXStart; iXSample < stCfm.iCfmXEnd; iXSample += 2)
                     {
                         iLineNumberP = 0;
                         iValue1 = 0;
@@ -623,7 +621,7 @@ namespace Ixsavio.Live
                 fltSampleT += iCfmLineP * stScan.fltLinearStep;
                 for (iLineNumber = iCfmLineP; iLineNumber <= iCfmLineM; iLineNumber += 1)
                 {
-                    fltSample[iLineNumber] = (float)fltSampleT;
+                    fltSample[iLineNumber] = fltSampleT;
                     fltSampleT += stScan.fltLinearStep;
                 }
 
@@ -638,7 +636,7 @@ namespace Ixsavio.Live
                     float fltDelta = iIndexShiftP * (float)Math.Tan(stCfm.fltSteering);
                     iIndexShiftP += 2;
                     iXM = 0;
-                    for (iXSample = stCfm.iCfmXStart; iXSample < (int)stCfm.iCfmXEnd; iXSample += 2)
+                    for (iXSample = stCfm.iCfmXStart; iXSample < stCfm.iCfmXEnd; iXSample += 2)
                     {
                         iLineNumberP = 0;
                         iValue1 = 0;
@@ -805,7 +803,7 @@ namespace Ixsavio.Live
             // for vertical lines. When both points share a Y, the slope stays 0.
             dblPente = 0;
             if (pt1.Y - pt2.Y != 0)
-                dblPente = (double)(pt1.X - pt2.X) / (double)(pt1.Y - pt2.Y);
+                dblPente = (pt1.X - pt2.X) / (double)(pt1.Y - pt2.Y);
 
             dblConstante = pt2.X - dblPente * pt2.Y;
         }

@@ -174,7 +174,7 @@ namespace Ixsavio.Live
             {
                     // Depth is divided by the scale and rounded to whole pixels. For example,
                     // iDepth 60 with PixelValue 0.25 gives 240.
-                    return (int)Math.Round((float)CurrentConfig.stCommonLive.iDepth / PixelValue);
+                    return (int)Math.Round(CurrentConfig.stCommonLive.iDepth / PixelValue);
             }
         }
 
@@ -375,7 +375,7 @@ namespace Ixsavio.Live
         static public float CrossBeamAngle
         {
             // Converts degrees to radians. For example, 10 gives about 0.1745.
-            get { return ((float)CurrentConfig.stBLive.iCrossBeamAngle * (float)Math.PI / 180); }
+            get { return (CurrentConfig.stBLive.iCrossBeamAngle * (float)Math.PI / 180); }
         }
         #endregion
 

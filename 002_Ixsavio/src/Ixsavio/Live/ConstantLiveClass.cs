@@ -362,18 +362,18 @@ namespace Ixsavio.Live
 		#endregion
 
 		#region pwd const
-		public const int PWDPRF = (int)0;
-		public const int PWDBASELINE = (int)1;
-		public const int PWDINVERT = (int)2;
-		public const int PWDVOLUME = (int)3;
-		public const int PWDWALLFILTER = (int)4;
-		public const int PWDPOWER = (int)5;
-		public const int PWDDEMODFREQ = (int)6;
-		public const int PWDREADSPECTRUM = (int)7;
-		public const int PWDTIMESCALE = (int)8;
-		public const int PWDGATEPOSITION = (int)9;
-		public const int PWDGATESIZE = (int)10;
-		public const int PWDGAIN = (int)11;
+		public const int PWDPRF = 0;
+		public const int PWDBASELINE = 1;
+		public const int PWDINVERT = 2;
+		public const int PWDVOLUME = 3;
+		public const int PWDWALLFILTER = 4;
+		public const int PWDPOWER = 5;
+		public const int PWDDEMODFREQ = 6;
+		public const int PWDREADSPECTRUM = 7;
+		public const int PWDTIMESCALE = 8;
+		public const int PWDGATEPOSITION = 9;
+		public const int PWDGATESIZE = 10;
+		public const int PWDGAIN = 11;
 
 		public const int PRFSTEP = 1;
 		public const int PWDMAXPRF = 7;
@@ -396,7 +396,7 @@ namespace Ixsavio.Live
 		public const int MAXPWDPOWER = 3;
 		public const int MINPWDPOWER = 0;
 
-		public const int ANATGC_ZERO = (int)128;
+		public const int ANATGC_ZERO = 128;
 		/// <summary>
 		/// 0.15625 = 40/256, so the full gain range 0..255 maps to about 0..39.8 dB. For example,
 		/// 128 * 0.15625 = 20 dB.
@@ -487,10 +487,10 @@ namespace Ixsavio.Live
 		#endregion
 
 		#region Steering
-		public const int INIT_STEERING = (int) 0;
-		public const int STEERINGSTEP = (int) 5;
-		public const int MAXSTEERING = (int) 15;
-		public const int MINSTEERING = (int) -15;
+		public const int INIT_STEERING = 0;
+		public const int STEERINGSTEP = 5;
+		public const int MAXSTEERING = 15;
+		public const int MINSTEERING = -15;
 		#endregion Steering
 
 		#region #defineIxsavio
@@ -528,12 +528,12 @@ namespace Ixsavio.Live
 		public const int CFM_MAX_NBLINE_BOX = 58;
 		public const int CFM_MIN_NBLINE_BOX = 6;
 
-		public const int CFM_MINSAMPLE_NB = (int)96;
+		public const int CFM_MINSAMPLE_NB = 96;
 
 		/// <summary>
 		/// Maximum Pixel size on large format.
 		/// </summary>
-		public const int CFM_MAX_LARGE_PIXEL_SIZE = (int) 192;
+		public const int CFM_MAX_LARGE_PIXEL_SIZE = 192;
 
 		public const int FSRF_HIGH = 30000000;
 		public const int FSRF_LOW = 15000000;
@@ -971,7 +971,7 @@ namespace Ixsavio.Live
         /// even though it is declared double.
         /// </summary>
         private const float PI = (float)(Math.PI);
-        public const double DEG_RAD = (double)(PI / 180.0);
+        public const double DEG_RAD = PI / 180.0;
 
 
         /// <summary>

@@ -31,12 +31,12 @@ namespace Ixsavio.Live
         public void TextSerialize(ISerializer serializer)
         {
             serializer.AddInteger("Version", 4);
-            serializer.AddInteger("FrequencyNumber", (int)this.bytFrequencyNumber);
+            serializer.AddInteger("FrequencyNumber", bytFrequencyNumber);
             serializer.AddBool("Dual", this.bDual);
             serializer.AddBool("BBSide", this.bBBSide);
             serializer.AddBool("LeftRight", this.bLeftRight);
             serializer.AddBool("UpDown", this.bUpDown);
-            serializer.AddInteger("PowerNumber", (int)this.bytPowerNumber);
+            serializer.AddInteger("PowerNumber", bytPowerNumber);
             serializer.AddBool("Biopsy", this.bBiopsy);
             serializer.AddBool("CrossBeam", bCrossBeam);
             serializer.AddBool("LargeImage", bLargeImage);

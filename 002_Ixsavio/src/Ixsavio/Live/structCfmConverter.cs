@@ -73,8 +73,8 @@ namespace Ixsavio.Live
                 this.iCfmYStart = element.GetInteger("iCfmYStart");
                 this.iCfmTopLeftX = element.GetInteger("iCfmTopLeftX");
                 this.iCfmTopRightX = element.GetInteger("iCfmTopRightX");
-                this.fltSteering = (float)element.GetFloat("fltSteering");
-                this.fltY0 = (float)element.GetFloat("fltY0");
+                this.fltSteering = element.GetFloat("fltSteering");
+                this.fltY0 = element.GetFloat("fltY0");
                 this.iFilterEnabled = element.GetInteger("iFilterEnabled");
                 this.iBoxLinePosition = element.GetInteger("iBoxLinePosition");
                 this.iBoxNbOfLines = element.GetInteger("iBoxNbOfLines");
@@ -86,7 +86,7 @@ namespace Ixsavio.Live
             // only here and otherwise stays 0.
             if (iVersion >= 2)
             {
-                this.fltCfmStart = (float)element.GetFloat("fltCfmStart");
+                this.fltCfmStart = element.GetFloat("fltCfmStart");
             }
         }
         #endregion

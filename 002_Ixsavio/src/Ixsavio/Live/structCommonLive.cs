@@ -91,19 +91,19 @@ namespace Ixsavio.Live
             // Version 3 adds the noise reject value; versions 1 and 2 are still read by
             // TextDeserialize.
             serializer.AddInteger("Version", 3);
-            serializer.AddInteger("DepthNumber", (int)this.bytDepthNumber);
-            serializer.AddInteger("FocusNumber", (int)this.bytFocusNumber);
-            serializer.AddInteger("TgcNear", (int)this.sbytTgcNear);
-            serializer.AddInteger("TgcMiddleNear", (int)this.sbytTgcMiddleNear);
-            serializer.AddInteger("TgcMiddleFar", (int)this.sbytTgcMiddleFar);
-            serializer.AddInteger("TgcFar", (int)this.sbytTgcFar);
-            serializer.AddInteger("TgcGain", (int)this.sbytTgcGain);
-            serializer.AddInteger("Refresh", (int)this.shRefresh);
-            serializer.AddInteger("LogShapeNumber", (int)this.bytLogShapeNumber);
-            serializer.AddInteger("bytNoiseReject", (int)this.bytNoiseReject);
-            serializer.AddInteger("FrameAverageNumber", (int)this.bytFrameAverageNumber);
-            serializer.AddInteger("Brightness", (int)this.bytBrightness);
-            serializer.AddInteger("Steering", (int)this.shSteering);
+            serializer.AddInteger("DepthNumber", bytDepthNumber);
+            serializer.AddInteger("FocusNumber", bytFocusNumber);
+            serializer.AddInteger("TgcNear", sbytTgcNear);
+            serializer.AddInteger("TgcMiddleNear", sbytTgcMiddleNear);
+            serializer.AddInteger("TgcMiddleFar", sbytTgcMiddleFar);
+            serializer.AddInteger("TgcFar", sbytTgcFar);
+            serializer.AddInteger("TgcGain", sbytTgcGain);
+            serializer.AddInteger("Refresh", shRefresh);
+            serializer.AddInteger("LogShapeNumber", bytLogShapeNumber);
+            serializer.AddInteger("bytNoiseReject", bytNoiseReject);
+            serializer.AddInteger("FrameAverageNumber", bytFrameAverageNumber);
+            serializer.AddInteger("Brightness", bytBrightness);
+            serializer.AddInteger("Steering", shSteering);
         }
 
         public void TextDeserialize(Element element, object context)

@@ -564,7 +564,7 @@ namespace Ixsavio.Live
     public float VirtualLensThickness
     {
       // Lens thickness multiplied by speed of sound over 1000. Example: 1 and 1540 give 1.54.
-      get { return fltLensThickness * (float)iSpeedOfSound / 1000.0f; }
+      get { return fltLensThickness * iSpeedOfSound / 1000.0f; }
     }
     #endregion
 
@@ -637,7 +637,7 @@ namespace Ixsavio.Live
       // aiDepth.Length must not exceed the first dimension of abytAutoSelect.
       DepthAutoSelect[] dAS = new DepthAutoSelect[aiDepth.Length];
       for (int i = 0; i < dAS.Length; i++)
-        dAS[i] = new DepthAutoSelect(aiDepth[i], (int)abytAutoSelect[i, 0], (int)abytAutoSelect[i, 1]);
+        dAS[i] = new DepthAutoSelect(aiDepth[i], abytAutoSelect[i, 0], abytAutoSelect[i, 1]);
       serializer.AddStructureList("Depths_AutoSelect", dAS);
 
       serializer.AddIntegerList("Focus", aiFocus);

@@ -385,7 +385,7 @@ namespace Ixsavio.Settings
             this.bAutoSelect = false;
             this.eImageFormat = ConstantLiveClass.enumImageFormat.JPG;
             this.bGatePWInCFM = true;
-            this.shAutoFreezeDelay = (short)ConstantSettingsClass.AutoFreezeDefault;
+            this.shAutoFreezeDelay = ConstantSettingsClass.AutoFreezeDefault;
             this.shSleepDelay = 5;
             this.shPowerOffDelay = 15;
             this.bAlarmEnable = false;

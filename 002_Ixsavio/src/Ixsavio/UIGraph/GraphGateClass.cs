@@ -221,7 +221,7 @@ namespace Ixsavio.UIGraph
 			{
 				// In convex mode the centre radius is the start radius plus depth plus half size,
 				// measured along the current angle from the probe centre.
-				dblRayonConvexe = (double)iRayonLimitInf + (double)iGateDepthPix + iHalfWidth;
+				dblRayonConvexe = iRayonLimitInf + (double)iGateDepthPix + iHalfWidth;
 				ptGateCenter = GetPoint(dblRayonConvexe, dblAngleConvexe, CenterProbe);
 			}
 

@@ -579,7 +579,7 @@ namespace Melvavel.Dicom
 				else if(source.GetType() == typeof(Rectangle))
 				{
 					Rectangle screen = (Rectangle)source;
-					res = DICOMImageInsertScreen(us_image, screen.Left, screen.Top, (int)screen.Width, (int)screen.Height);
+					res = DICOMImageInsertScreen(us_image, screen.Left, screen.Top, screen.Width, screen.Height);
 				}
 				else if(source.GetType() == typeof(string))
 				{

@@ -256,21 +256,21 @@ namespace MELVAVEL.ReadClip
             strDB = rm.GetString("strFreq", ci);
             // The stored setting numbers index the probe tables directly. A number outside the
             // table throws when the label is written.
-            strValue = ConfigurationClass.stProbes.astrFrequency[(int)ConfigurationClass.CurrentConfig.stBLive.bytFrequencyNumber];
+            strValue = ConfigurationClass.stProbes.astrFrequency[ConfigurationClass.CurrentConfig.stBLive.bytFrequencyNumber];
 
             // B mode frequency label
             ReadClipClass.labelFreq.Text = strDB + strValue;
 
             //Power mode emmission
             strDB = rm.GetString("strPwr", ci);
-            strValue = ConfigurationClass.stProbes.astrTxVoltage[(int)ConfigurationClass.CurrentConfig.stBLive.bytPowerNumber];
+            strValue = ConfigurationClass.stProbes.astrTxVoltage[ConfigurationClass.CurrentConfig.stBLive.bytPowerNumber];
 
             // Power label
             ReadClipClass.labelPower.Text = strDB + strValue;
 
             // dyn label
             strDB = rm.GetString("strDyn", ci);
-            strValue = ConfigurationClass.stProbes.astrRxLogShape[(int)ConfigurationClass.CurrentConfig.stCommonLive.bytLogShapeNumber];
+            strValue = ConfigurationClass.stProbes.astrRxLogShape[ConfigurationClass.CurrentConfig.stCommonLive.bytLogShapeNumber];
             ReadClipClass.labelDyn.Text = strDB + strValue;
         }
 
@@ -286,16 +286,16 @@ namespace MELVAVEL.ReadClip
             string strDB = rm.GetString("strGain", ci);
             // NB : R(Gain)*1,536/10 is next use as /6.55 = 0,15625 --> bit count resolution : 1,536 dByte
 
-            String strValue = (0.15625f * (ConfigurationClass.CurrentConfig.stPWDLive.sbytGain + ConfigurationClass.stProbes.aiPwdRxTgcaStart[(int)ConfigurationClass.CurrentConfig.stPWDLive.bytFrequencyNumber])).ToString() + "dB";
+            String strValue = (0.15625f * (ConfigurationClass.CurrentConfig.stPWDLive.sbytGain + ConfigurationClass.stProbes.aiPwdRxTgcaStart[ConfigurationClass.CurrentConfig.stPWDLive.bytFrequencyNumber])).ToString() + "dB";
             ReadClipClass.labelPWGain.Text = strDB + strValue;
 
             // frequency of the PW mode
             strDB = rm.GetString("strFreq", ci);
-            strValue = ConfigurationClass.stProbes.astrPwdFrequency[(int)ConfigurationClass.CurrentConfig.stPWDLive.bytFrequencyNumber];
+            strValue = ConfigurationClass.stProbes.astrPwdFrequency[ConfigurationClass.CurrentConfig.stPWDLive.bytFrequencyNumber];
             ReadClipClass.labelPWFreq.Text = strDB + strValue;
 
             strDB = rm.GetString("strPwr", ci);
-            strValue = ConfigurationClass.stProbes.astrPwdTxVoltage[(int)ConfigurationClass.CurrentConfig.stPWDLive.bytPowerNumber];
+            strValue = ConfigurationClass.stProbes.astrPwdTxVoltage[ConfigurationClass.CurrentConfig.stPWDLive.bytPowerNumber];
 
             // power label
             ReadClipClass.labelPWPower.Text = strDB + strValue;
@@ -317,19 +317,19 @@ namespace MELVAVEL.ReadClip
             // gain of the CF mode
             string strDB = rm.GetString("strGain", ci);
             // NB : R(Gain)*1,536/10 is next use as /6.55 = 0,15625 --> bit count resolution : 1,536 dByte
-            String strValue = (0.15625f * (ConfigurationClass.CurrentConfig.stCFMLive.sbytGain + ConfigurationClass.stProbes.aiCfmRxTgcaStart[(int)ConfigurationClass.CurrentConfig.stCFMLive.bytFrequencyNumber])).ToString() + "dB";
+            String strValue = (0.15625f * (ConfigurationClass.CurrentConfig.stCFMLive.sbytGain + ConfigurationClass.stProbes.aiCfmRxTgcaStart[ConfigurationClass.CurrentConfig.stCFMLive.bytFrequencyNumber])).ToString() + "dB";
             ReadClipClass.labelCFMGain.Text = strDB + strValue;
 
             // frequency of the CF mode
             strDB = rm.GetString("strFreq", ci);
-            strValue = ConfigurationClass.stProbes.astrCfmFrequency[(int)ConfigurationClass.CurrentConfig.stCFMLive.bytFrequencyNumber];
+            strValue = ConfigurationClass.stProbes.astrCfmFrequency[ConfigurationClass.CurrentConfig.stCFMLive.bytFrequencyNumber];
             ReadClipClass.labelCFMFreq.Text = strDB + strValue;
 
             // prf label
             strDB = rm.GetString("strPRF", ci);
             // The PRF shown comes from a fixed constant table indexed by bytPrfNumber, not from a
             // stored value as in PW mode. The number must stay within that table.
-            strValue = ConstantLiveClass.afltCFMPRFFrequency[(int)ConfigurationClass.CurrentConfig.stCFMLive.bytPrfNumber].ToString() + "Hz";
+            strValue = ConstantLiveClass.afltCFMPRFFrequency[ConfigurationClass.CurrentConfig.stCFMLive.bytPrfNumber].ToString() + "Hz";
             ReadClipClass.labelCFMPRF.Text = strDB + strValue;
         }
 
@@ -594,7 +594,7 @@ namespace MELVAVEL.ReadClip
 
             iRefDepth = iCur_Ref_y;
             // drawing
-            graph = Graphics.FromImage((Image)ReadClipClass.bmpDepthScale);
+            graph = Graphics.FromImage(ReadClipClass.bmpDepthScale);
             // Clearing here erases the previous focus and frequency marks. DrawFocus and the other
             // side scales must therefore run after this method, as CreateSideGraphics orders them.
             graph.Clear(Color.FromArgb(32,32,32));            
@@ -716,7 +716,7 @@ namespace MELVAVEL.ReadClip
             float fAdd = (float)(10d / ConfigurationClass.PixelValue);
 
             int imgHeight = ConfigurationClass.HeightImage + y_alt;
-            Graphics myGraph = Graphics.FromImage((Image)ReadClipClass.bmpDepthScale);
+            Graphics myGraph = Graphics.FromImage(ReadClipClass.bmpDepthScale);
             
             myGraph.DrawLine(myPen, x, y_alt, x, imgHeight);
             // draw depth symbol
@@ -780,7 +780,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
             
-            Graphics myGraph = Graphics.FromImage((Image)ReadClipClass.bmpDepthScale);
+            Graphics myGraph = Graphics.FromImage(ReadClipClass.bmpDepthScale);
             // put the focus mark on the depth scale
             int x = 0;
             int iFocusPos = ConfigurationClass.CurrentConfig.stCommonLive.iFocus;
@@ -802,7 +802,7 @@ namespace MELVAVEL.ReadClip
                 // The focus is placed proportionally along the line's span. For example, with a
                 // span of 400 pixels, a depth of 100 and a focus of 50, it sits 200 pixels below
                 // the anchor. A depth of 0 makes the float division give infinity or NaN.
-                yFocus = y + (int)((float)(iFocusPos * Math.Abs(Cur_limit_y - Cur_Ref_y)) / (float)depth);
+                yFocus = y + (int)(iFocusPos * Math.Abs(Cur_limit_y - Cur_Ref_y) / (float)depth);
 
                 // A focus that falls beyond the image draws nothing. The up/down branch mirrors
                 // the position from the bottom edge and applies the same test at the top.
@@ -815,7 +815,7 @@ namespace MELVAVEL.ReadClip
             else
             {
                 int iTemp = ConfigurationClass.HeightImage + y;
-                yFocus = iTemp - (int)((float)(iFocusPos * Math.Abs(Cur_limit_y - Cur_Ref_y)) / (float)depth);
+                yFocus = iTemp - (int)(iFocusPos * Math.Abs(Cur_limit_y - Cur_Ref_y) / (float)depth);
 
                 if (yFocus < (iTemp - ConfigurationClass.HeightImage))
                 {
@@ -847,7 +847,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
             
-            Graphics myGraph = Graphics.FromImage((Image)ReadClipClass.bmpDepthScale);
+            Graphics myGraph = Graphics.FromImage(ReadClipClass.bmpDepthScale);
 
             // the scale begins at the normal position plus 1 line of the height of the image plus 2 lines of the height of the image time function
             int x = 0;
@@ -882,14 +882,14 @@ namespace MELVAVEL.ReadClip
                 return;
             }
             
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
 
             int BaseLine = ConfigurationClass.CurrentConfig.stPWDLive.bytBaselineNumber;
             // The PW scale is split in eighths by the baseline number. For example, with a full
             // scale of 1000 and baseline 2, the part below the baseline gets -1000 * 0.25 = -250
             // and the part above gets 1000 - 250 = 750.
             float fltPositiveValue = Math.Abs(ConfigurationClass.FullPWScaleY());
-            float fltPositiveLimit = -fltPositiveValue * ((float)BaseLine * 0.125f);
+            float fltPositiveLimit = -fltPositiveValue * (BaseLine * 0.125f);
             float fltNegativeLimit = fltPositiveValue + fltPositiveLimit;
             // A label is drawn only when its side of the baseline has a non-zero span. With the
             // baseline at an end of the scale, the zero label is skipped. The 0.0001 tolerance
@@ -968,7 +968,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
 
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
                               
             int x = 0;
             int y = ConfigurationClass.CurrentConfig.stCommonLive.iHeightImage_OBSOLETE + 1; // le y de l'echelle sera situe a 1 ligne au dessous de l'image
@@ -1003,7 +1003,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
 
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
             Pen myPen = new Pen(ConstantInterfaceClass.COLORBASELINE);
             // The baseline y comes from the configuration, so it follows the baseline number
             // without any computing here.
@@ -1025,7 +1025,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
 
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
             Pen myPen = new Pen(ConstantInterfaceClass.COLORLINE_M_PWD);
 
             // compute line coord
@@ -1054,7 +1054,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
 
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
             
             // gate is only displayed in PW mode
             ReadClip.graphGate.Visible = true;
@@ -1073,7 +1073,7 @@ namespace MELVAVEL.ReadClip
                 return;
             }
 
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
             
             // CFM Box is only displayed in CF mode
             ReadClip.CFMBox.Visible = true;
@@ -1087,7 +1087,7 @@ namespace MELVAVEL.ReadClip
         /// </summary>
         public void DrawBiopsyLines(ref Bitmap bmpDest)
         {
-            Graphics myGraph = Graphics.FromImage((Image)bmpDest);
+            Graphics myGraph = Graphics.FromImage(bmpDest);
 
             // the biopsy lines must be computed only in B mode
             Region myRegion = new Region(ConstantClass.IMAGE_B_AREA);

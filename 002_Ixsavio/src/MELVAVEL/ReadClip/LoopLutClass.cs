@@ -112,7 +112,7 @@ namespace MELVAVEL.ReadClip {
             // Mode M or 2D : Note that PRE is 1 byte longer than XSizeImageScreen() ( 128 versus 127 )
             // No zoom apply...
             for (j = iYstart; j < iYend; j++) {
-                byte* ptr1 = (byte*)(void*)bmpDestData.Scan0;
+                byte* ptr1 = (byte*)bmpDestData.Scan0;
                 ptr1 += j * bmpDestData.Stride + iXstart;
                 for (i = iXstart; i < iXend; i++) {
                     intXL = CalculateTableClass.x1[i, j];
@@ -150,7 +150,7 @@ namespace MELVAVEL.ReadClip {
             ClampToImage(ref iXstart, ref iXend, bmpDestData.Width);
             ClampToImage(ref iYstart, ref iYend, bmpDestData.Height);
             for (int j = iYstart; j < iYend; j++) {
-                byte* ptr1 = (byte*)(void*)bmpDestData.Scan0;
+                byte* ptr1 = (byte*)bmpDestData.Scan0;
                 ptr1 += j * bmpDestData.Stride + iXstart;
                 for (int i2 = iXstart; i2 < iXend; i2++) {
                     int f = aiLut[index + 1];
@@ -243,7 +243,7 @@ namespace MELVAVEL.ReadClip {
         // 
         //-----------------------------------------------------------------------------
         unsafe private static void ZoomIt(ref Bitmap bmpDest, byte[,] Shade) {
-            int i, j, intX, intTemp;
+            int i, j, intTemp;
             BitmapData bmpDestData = bmpDest.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
             byte[,] tampon = new byte[ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage), 384];
             int XSize = ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage);
@@ -262,7 +262,7 @@ namespace MELVAVEL.ReadClip {
                 }
             }
             for (j = 0; j < 384; j++) {
-                byte* ptr1 = (byte*)(void*)bmpDestData.Scan0;
+                byte* ptr1 = (byte*)bmpDestData.Scan0;
                 ptr1 += j * bmpDestData.Stride;
                 for (i = 0; i < XSize; i++) {
                     AngleFixed = A_f16_0[i] >> 8;
@@ -319,9 +319,9 @@ namespace MELVAVEL.ReadClip {
             BitmapData bmpDestData = bmpDest.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
             int iStart = iCfmYstart * ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage) + iCfmXstart;
-            byte* pBase = (byte*)(void*)bmpDestData.Scan0;
+            byte* pBase = (byte*)bmpDestData.Scan0;
             byte* pEnd = pBase + bmpDestData.Stride * bmpDestData.Height;
-            byte* ptr1 = (byte*)(void*)bmpDestData.Scan0;
+            byte* ptr1 = (byte*)bmpDestData.Scan0;
             ptr1 += iStart;
 
             for (j = 0; j < 198; j++) {

@@ -63,7 +63,7 @@ namespace MELVAVEL.ReadClip
 			strAddress="";
 			strPhoneNumber="";
 			// Sex is kept as a short; 0 matches enumSex.FEMALE.
-			shSex= (short)0;
+			shSex= 0;
 			// Birth date and LMP start at the current date and time until set or loaded.
 			dateBirthDate=DateTime.Now;
 			strDoctorReferent="";

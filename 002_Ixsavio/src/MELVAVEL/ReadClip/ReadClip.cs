@@ -1019,7 +1019,7 @@ namespace MELVAVEL.ReadClip
             // This writes a single pixel column at x = iSpectrumFrameCounter, going down one
             // Stride per sample byte. Sample n starts at n * iSpectrumSize in the raw buffer.
             BitmapData bits = bmpDestCine.LockBits(LoopLutClass.rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
-            byte* p1 = (byte*)(void*)bits.Scan0;
+            byte* p1 = (byte*)bits.Scan0;
             p1 += iOff;
 
             p1 += iSpectrumFrameCounter;
@@ -1046,7 +1046,7 @@ namespace MELVAVEL.ReadClip
             // iYstart) * (iXend - iXstart) bytes.
             for (j = iYstart; j < iYend; ++j)
             {
-                byte* p1 = (byte*)(void*)bits.Scan0;
+                byte* p1 = (byte*)bits.Scan0;
                 p1 += (j * bits.Stride + iOff);
 
                 for (i = iXstart; i < iXend; ++i)
@@ -1070,7 +1070,7 @@ namespace MELVAVEL.ReadClip
             // into a packed buffer, so save and load use one layout.
             for (j = iYstart; j < iYend; ++j)
             {
-                byte* p1 = (byte*)(void*)bits.Scan0;
+                byte* p1 = (byte*)bits.Scan0;
                 p1 += (j * bits.Stride + iOff);
 
                 for (i = iXstart; i < iXend; ++i)
@@ -1105,7 +1105,7 @@ namespace MELVAVEL.ReadClip
                 // For example, 25 and 384 give 65.1, which becomes 65. The sweep restarts from
                 // index 0.
                 iSlideNumber = 0;
-                shFrameRate = (short)((float)(ConfigurationClass.CurrentConfig.stCommonLive.shFrameRate * 1000)
+                shFrameRate = (short)(ConfigurationClass.CurrentConfig.stCommonLive.shFrameRate * 1000
                                         / (float)ConfigurationClass.CurrentConfig.stCommonLive.iXSizeImageScreen
                                         + 0.5
                                      );

@@ -74,12 +74,11 @@ namespace Ixsavio
                 string filename = DateTime.Now.ToString("[yyMMdd]") + ".txt";
 
                 string path = TRACE_PATH + "\\" + filename; /**< FILE to WRITE */
-                string _logPath = TRACE_PATH; /**< PATH */
 
 
-                if (!Directory.Exists(_logPath))
+                if (!Directory.Exists(TRACE_PATH))
                 {
-                    Directory.CreateDirectory(_logPath);
+                    Directory.CreateDirectory(TRACE_PATH);
                 }
 
                 FileInfo fi = new FileInfo(path);

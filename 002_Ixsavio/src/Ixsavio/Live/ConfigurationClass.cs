@@ -402,20 +402,19 @@ namespace Ixsavio.Live
 
             if (values == null)
             {
-                // The match is on the raw hardware code, not the swapped code. For example, 2560
-                // is 0x0A00.
+                // The match is on the raw hardware code, not the swapped code: ID_L738P is 0x0A00.
                 switch (CurrentHWProbeCode)
                 {
-                    case 2560: values = L738Lissage2D; break;
-                    case 768:
-                    case 4352:
-                    case 6400: values = C360Lissage2D; break;
+                    case ConstantLiveClass.ID_L738P: values = L738Lissage2D; break;
+                    case ConstantLiveClass.ID_C360V:
+                    case ConstantLiveClass.ID_C360A:
+                    case ConstantLiveClass.ID_C360R: values = C360Lissage2D; break;
 
-                    case 6656: // E610
-                    case 1792:
-                    case 4864: values = E610Lissage2D; break;
+                    case ConstantLiveClass.ID_E610R: // E610
+                    case ConstantLiveClass.ID_E610P:
+                    case ConstantLiveClass.ID_E610A: values = E610Lissage2D; break;
 
-                    case 2048: values = C614Lissage2D; break; // C614
+                    case ConstantLiveClass.ID_C614P: values = C614Lissage2D; break; // C614
                 }
             }
 

@@ -165,7 +165,7 @@ namespace MELVAVEL.ReadClip {
 				stZoom.TextDeserialize(element["stZoom"], context);
 				string strTemp = element.GetString("patient");
 				if( strTemp != null && strTemp.Length >0 ) {
-					patient.Deserialize( element.GetString("patient"),false);
+					patient.Deserialize( strTemp,false);
 				}
 				settings.Deserialize(element.GetString("settings"));
 				presetData.Deserialize(element.GetString("presetData"),false);

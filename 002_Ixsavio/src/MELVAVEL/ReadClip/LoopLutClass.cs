@@ -45,9 +45,8 @@ namespace MELVAVEL.ReadClip {
         //-----------------------------------------------------------------------------
         private static void BuildChessboard(byte[] data, int width, int height, bool stripe) {
             int i, j;
-            byte col1;
-            col1 = 0;
-            var col2 = col1;
+            byte col1 = 0;
+            byte col2 = col1;
             for (j = 0; j < height; j += 4) {
                 for (i = 0; i < width; i += 4) {
                     for (int ii = 0; ii < 4; ii++) {
@@ -146,7 +145,6 @@ namespace MELVAVEL.ReadClip {
 
             BitmapData bmpDestData = bmpDest.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
-            index = 0;
             ClampToImage(ref iXstart, ref iXend, bmpDestData.Width);
             ClampToImage(ref iYstart, ref iYend, bmpDestData.Height);
             for (int j = iYstart; j < iYend; j++) {

@@ -79,13 +79,9 @@ namespace MELVAVEL.ReadClip
         /// </summary>
         public PatientClass Clone()
         {
-            // This instance is discarded at once; MemberwiseClone builds the real copy, sharing
-            // strings and copying DateTime values and enums.
-            PatientClass clone = new PatientClass("", PatientClass.PatientType.PATIENT, false);
-            // on copie les valeurs du parent
-            clone = (PatientClass)this.MemberwiseClone();
-
-            return clone;
+            // on copie les valeurs du parent: MemberwiseClone shares strings and copies DateTime
+            // values and enums.
+            return (PatientClass)this.MemberwiseClone();
         }
 
         #region Variables membres

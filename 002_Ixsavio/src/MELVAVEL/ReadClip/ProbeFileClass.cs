@@ -1,3 +1,5 @@
+using Ixsavio.Live;
+
 namespace MELVAVEL.ReadClip
 {
 	/// <summary>
@@ -20,43 +22,43 @@ namespace MELVAVEL.ReadClip
 			switch(ushProbeID)
 			{
 				// Fantome 3 petites sondes a rec
-				case 0: return ProbeFileNameToString("\\No_Probe.txt");
+				case ConstantLiveClass.ID_NOPROBE: return ProbeFileNameToString("\\No_Probe.txt");
 
 				// Sonde Linear 7.38 MHz 16mm
-				case 2560: return ProbeFileNameToString("\\L738P.txt");
+				case ConstantLiveClass.ID_L738P: return ProbeFileNameToString("\\L738P.txt");
 
 				// Sonde Linear 7.60 MHz 16mm
-				case 3072: return ProbeFileNameToString("\\L760P.txt");
+				case ConstantLiveClass.ID_L760P: return ProbeFileNameToString("\\L760P.txt");
 
 				// Sonde Comulateur Endocavitaire 8.0 MHz 8mm  
-				case 768:  return ProbeFileNameToString("\\C360V.txt");
+				case ConstantLiveClass.ID_C360V: return ProbeFileNameToString("\\C360V.txt");
 				
 				// Sonde Plastique Convexe 6.14 MHz 40mm
-				case 2048: return ProbeFileNameToString("\\C614P.txt");
+				case ConstantLiveClass.ID_C614P: return ProbeFileNameToString("\\C614P.txt");
 
 				// Sonde plastique Convexe Endocavitaire 6.4 MHz 17mm 
-				case 1792: return ProbeFileNameToString("\\E610P.txt");
+				case ConstantLiveClass.ID_E610P: return ProbeFileNameToString("\\E610P.txt");
 
 				// Sonde Convexe 3.2 MHz 60mm
-				case 5120: return ProbeFileNameToString("\\C320A.txt");
+				case ConstantLiveClass.ID_C320A: return ProbeFileNameToString("\\C320A.txt");
 				
 				// Sonde Convexe 3.6 MHz 50mm
-				case 4352: return ProbeFileNameToString("\\C360A.txt");
+				case ConstantLiveClass.ID_C360A: return ProbeFileNameToString("\\C360A.txt");
 
 				// Sonde Convexe 3.6 MHz 40mm
-				case 6400: return ProbeFileNameToString("\\C360R.txt");
+				case ConstantLiveClass.ID_C360R: return ProbeFileNameToString("\\C360R.txt");
 
 				// Sonde Endocavitaire convexe 6.4 MHz
-				case 4864: return ProbeFileNameToString("\\E610A.txt");
+				case ConstantLiveClass.ID_E610A: return ProbeFileNameToString("\\E610A.txt");
 
 				// Sonde Endocavitaire convexe 6.4 MHz
-				case 6656: return ProbeFileNameToString("\\E610R.txt");
+				case ConstantLiveClass.ID_E610R: return ProbeFileNameToString("\\E610R.txt");
 
 				// Sonde Linear 8MHz 30 mm
-				case 8960: return ProbeFileNameToString("\\L3130B.txt");
+				case ConstantLiveClass.ID_L3130B: return ProbeFileNameToString("\\L3130B.txt");
 
 				// Sonde Linear 8MHz 25 mm
-				case 9216: return ProbeFileNameToString("\\L3180B.txt");
+				case ConstantLiveClass.ID_L3180B: return ProbeFileNameToString("\\L3180B.txt");
 
 				//Erreur de nom 
 				default: return null;

@@ -454,7 +454,7 @@ namespace MELVAVEL.ReadClip
 
                 // The data block is written right after the 4-byte header. Its sections must
                 // follow the order that ReadFileInfos reads them back in.
-                fsWrite.Seek(EnvironmentOffset + 4, SeekOrigin.Begin);
+                fsWrite.Seek(EnvironmentOffset + iLenghtSpin, SeekOrigin.Begin);
                 fsWrite.Write(aiBSample, 0, iBSample);
                 if (Ixsavio.Program.USHWMode == USModeEnum.CFM)
                 {

@@ -183,8 +183,7 @@ namespace Context
             /// </summary>
             public DeviceContextDataClass Clone()
             {
-                DeviceContextDataClass newObj = (DeviceContextDataClass)this.MemberwiseClone();
-                return newObj;
+                return (DeviceContextDataClass)this.MemberwiseClone();
             }
 
             #region Device Context Data

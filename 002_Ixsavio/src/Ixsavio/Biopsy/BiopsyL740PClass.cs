@@ -96,8 +96,7 @@ namespace Ixsavio.Biopsy
             {
                 // The upper edge keeps the start column of the centre guide and starts 1 mm nearer
                 // the needle at the shallower 45.5° angle, so only its depth differs.
-                Point ptStartConvert = new Point(StartBiopsy.X, (int)((XA - BIOPSYSPACE) * tanBiopsyRight / ConfigurationClass.PixelValue + 0.5));
-                return ptStartConvert;
+                return new Point(StartBiopsy.X, (int)((XA - BIOPSYSPACE) * tanBiopsyRight / ConfigurationClass.PixelValue + 0.5));
             }
         }
 
@@ -130,8 +129,7 @@ namespace Ixsavio.Biopsy
             {
                 // The lower edge is the mirror of the upper one: 1 mm farther at the steeper 49.5°
                 // angle.
-                Point ptStartConvert = new Point(StartBiopsy.X, (int)((XA + BIOPSYSPACE) * tanBiopsyLeft / ConfigurationClass.PixelValue + 0.5));
-                return ptStartConvert;
+                return new Point(StartBiopsy.X, (int)((XA + BIOPSYSPACE) * tanBiopsyLeft / ConfigurationClass.PixelValue + 0.5));
 
             }
         }

@@ -561,8 +561,7 @@ namespace Melvavel.Dicom
 		/// </summary>
 		private static int InsertUSImageAttributs(uint us_image, Attribut[] attributs, Attribut[] others)
 		{
-			int res = 0;
-			return res;
+			return 0;
 		}
 		//
 		//

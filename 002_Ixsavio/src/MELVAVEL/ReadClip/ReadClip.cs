@@ -147,10 +147,10 @@ namespace MELVAVEL.ReadClip
 
             iXDepthScale = ConstantClass.XUScineOff(ConfigurationClass.LargeImage)
                          + ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage);
-            iYDepthScale = 72;
+            iYDepthScale = ConstantClass.YOffsetImage(ConfigurationClass.LargeImage);
 
             iXM_PW_Line = ConstantClass.XUScineOff(ConfigurationClass.LargeImage);
-            iYM_PW_Line = 72;
+            iYM_PW_Line = ConstantClass.YOffsetImage(ConfigurationClass.LargeImage);
 
             graphGate = new GraphGateClass(ctrlParent);
             CFMBox = new CFMBoxClass(ctrlParent);
@@ -616,7 +616,7 @@ namespace MELVAVEL.ReadClip
                 if (eType == SaveType.CLIP)
                 { // Cineloop
 
-                    iYTimeScale = 72 + ConfigurationClass.CurrentConfig.stCommonLive.iHeightImage_OBSOLETE + 1;
+                    iYTimeScale = ConstantClass.YOffsetImage(ConfigurationClass.LargeImage) + ConfigurationClass.CurrentConfig.stCommonLive.iHeightImage_OBSOLETE + 1;
 
                     iBDualSize = ConstantClass.XSizeImageScreen(ConfigurationClass.LargeImage) / 2 * 384;
 
@@ -721,7 +721,7 @@ namespace MELVAVEL.ReadClip
                 { // Raw Image
                     int iXImage = 128 * 384;
 
-                    iYTimeScale = 72 + ConfigurationClass.CurrentConfig.stCommonLive.iHeightImage_OBSOLETE + 1;
+                    iYTimeScale = ConstantClass.YOffsetImage(ConfigurationClass.LargeImage) + ConfigurationClass.CurrentConfig.stCommonLive.iHeightImage_OBSOLETE + 1;
 
                     DrawStatic.WriteLabels();
                     DrawStatic.CreateSideGraphics();
@@ -1207,7 +1207,7 @@ namespace MELVAVEL.ReadClip
 
                 if (bmpUSImage != null)
                 {
-                    GraphDraw.DrawImage(bmpUSImage, ConstantClass.XUScineOff(ConfigurationClass.LargeImage), 72);
+                    GraphDraw.DrawImage(bmpUSImage, ConstantClass.XUScineOff(ConfigurationClass.LargeImage), ConstantClass.YOffsetImage(ConfigurationClass.LargeImage));
                 }
 
                 if (bClipLoaded == true)
@@ -1387,7 +1387,7 @@ namespace MELVAVEL.ReadClip
             Graphics GraphDraw = CreateGraphics();
             if (bmpDestColorScale != null)
             {
-                GraphDraw.DrawImage(bmpDestColorScale, ConstantClass.XUScineOff(ConfigurationClass.LargeImage) - 8, 72);
+                GraphDraw.DrawImage(bmpDestColorScale, ConstantClass.iXOffsetGrayScale(ConfigurationClass.LargeImage), ConstantClass.YOffsetImage(ConfigurationClass.LargeImage));
             }
             GraphDraw.Dispose();
         }

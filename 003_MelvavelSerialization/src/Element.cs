@@ -99,7 +99,7 @@ namespace Melvavel.Serialization
 				// "-0x1" has its 'x' at index 2, so it goes to int.Parse and fails.
 				if(value.Length>2 && value[1]=='x')
 					return int.Parse(value.Substring(2),System.Globalization.NumberStyles.AllowHexSpecifier);
-				return int.Parse((string)objValue);
+				return int.Parse(value);
 			}
 		}
 

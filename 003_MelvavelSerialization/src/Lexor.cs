@@ -110,7 +110,7 @@ internal class Lexor
 			return strText[iCurrent];
 		// The end of the text is reported as '\0', which is why a NUL character inside the text
 		// also ends lexing.
-		return '\0';
+		return C_NULL;
 	}
 	private char Get()
 	{
@@ -119,7 +119,7 @@ internal class Lexor
 			// The end of the text counts as one '\0' character, so UnGet steps back onto it.
 			iCurrent++;
 			iOffset++;
-			return '\0';
+			return C_NULL;
 		}
 		char c=strText[iCurrent++];
 		if(c=='\n')
@@ -239,12 +239,12 @@ internal class Lexor
 			char c=Get();
 			switch(c)
 			{
-				case '"' :
+				case C_QUOTE :
 					closed=true;
 					break;
-				case '\0' :
+				case C_NULL :
 					throw new Exception("Unterminated string");
-				case '\\' :
+				case C_ESCAPE :
 					// The escaped character is skipped, so \" does not close the string.
 					Get();
 					esc_char++;
@@ -282,7 +282,7 @@ internal class Lexor
 		NumberState state=first=='0'?NumberState.ZERO:NumberState.INT;
 		// Here sign means that a digit is required next. It is set after '-', "0x", '.', and a sign
 		// in an exponent, so "1." and "-" are rejected.
-		bool sign=first=='-';
+		bool sign=first==C_MINUS;
 		char c;
 		while(true)
 		{

@@ -63,8 +63,7 @@ namespace Melvavel.RemoteControl
 			stream  = client.GetStream();
 			// Must be set before the thread starts, or the do-while loop could end after one pass.
 			bRun    = true; // let's command loop run
-			ThreadStart ts = new ThreadStart(command_loop);						
-			thread = new Thread(ts);
+			thread = new Thread(new ThreadStart(command_loop));
 			thread.Priority = ThreadPriority.Highest;
 			thread.Start();
 			error_reason = string.Empty;
@@ -154,10 +153,10 @@ namespace Melvavel.RemoteControl
 				if(response.Length <64) Trace("<<"+rxCommand.Name+"("+rxCommand.Value+") >>"+response);
 				else                    Trace("<<"+rxCommand.Name+"("+rxCommand.Value+") >>"+response.Substring(0,64)+"...");
 
-				WriteResult WriteResult = Methods.SendText(stream,response);
+				WriteResult write = Methods.SendText(stream,response);
 
 				// is this still active?
-				if(WriteResult.Ok==false)
+				if(write.Ok==false)
 				{
 					if(bRun==false)
 					{
@@ -165,7 +164,7 @@ namespace Melvavel.RemoteControl
 					}
 					else
 					{
-						Trace("write fails:"+WriteResult.ErrorMessage);
+						Trace("write fails:"+write.ErrorMessage);
 						break;
 					} 
 				}
@@ -232,7 +231,7 @@ namespace Melvavel.RemoteControl
 				if(dataAck[1]!='K')      return false;
 				byte[] header;
 
-				byte[] data = (byte[]) data_buffer(out header);
+				byte[] data = data_buffer(out header);
 				byte[] rleImage = null;
 				int datalen=0;
 
@@ -272,13 +271,11 @@ namespace Melvavel.RemoteControl
 			}
 			// don't compress header
 			Array.Copy(img,bufferCompression,CommonConstantes.HEADER_SIZE);
-			int imgend     = img.Length-CommonConstantes.HEADER_SIZE;
 			int rlecounter = 0;
 			byte rlebyte   = 0;
 			byte c;
 			int state      = -1; // rle not active
 			int pos        = CommonConstantes.HEADER_SIZE;
-			int rlepos     = CommonConstantes.HEADER_SIZE;
 			int i          = CommonConstantes.HEADER_SIZE;
 			byte[] rleImage= bufferCompression;
 			rleImage[2]    = (byte)CommonConstantes.Compression.RLE; // use rle

@@ -72,7 +72,7 @@ namespace Melvavel.RemoteControl
 		public static string FormatResponse(bool ok, string value)
 		{
 			// Check if response is OK string
-			if(value != null && value.StartsWith("OK"))
+			if(value != null && value.StartsWith(CommonConstantes.OK))
 			{
 				return value;
 			}
@@ -89,14 +89,14 @@ namespace Melvavel.RemoteControl
 						break;
 					}
 				}
-				return string.Format("{0}={1}", (ok)?"OK":"ERROR", value);
+				return string.Format("{0}={1}", (ok)?CommonConstantes.OK:CommonConstantes.ERROR, value);
 			}
 			else
 			{
 				if(!ok)
-					return "ERROR";
+					return CommonConstantes.ERROR;
 				else
-					return "OK";
+					return CommonConstantes.OK;
 			}
 		}
 	}
@@ -130,10 +130,10 @@ namespace Melvavel.RemoteControl
 			// Match is case sensitive; "ok" counts as an unknown code.
 			switch(cmd)
 			{
-				case "OK":
+				case CommonConstantes.OK:
 					Ok = true;
 					break;
-				case "ERROR":
+				case CommonConstantes.ERROR:
 					Ok = false;
 					break;
 				default: // We don't understand the response

@@ -217,7 +217,7 @@ namespace Melvavel.RemoteControl
 
 			dataReceiver.ReceiveTimeout = 5000;
 
-			byte[] header = new byte[8];
+			byte[] header = new byte[CommonConstantes.HEADER_SIZE];
 			int n = dataReceiver.GetStream().Read(header,0,header.Length);
 			if(n!=header.Length) return DataState.ERROR;
 
@@ -254,7 +254,7 @@ namespace Melvavel.RemoteControl
 							{
 								HeavyLog("<<<rle data");
 								// a valid rle stream never needs more than 3 bytes for 2 output bytes
-								if(datasize<0 || (long)datasize > 2L*data.Length)
+								if(datasize<0 || datasize > 2L*data.Length)
 								{
 									Log(" data error: invalid rle size "+datasize);
 									return DataState.ERROR;
@@ -263,7 +263,7 @@ namespace Melvavel.RemoteControl
 								byte[] compressed = new byte[datasize];
 								// The ratio is the fraction saved. For example, 73728 compressed
 								// bytes for a 147456-byte frame gives 0.5.
-								RleRatio = (float)(data.Length - datasize)/(float) data.Length;
+								RleRatio = (data.Length - datasize) / (float) data.Length;
 								while(psize>0)
 								{
 									nread = dataReceiver.GetStream().Read(compressed,poffset,psize);

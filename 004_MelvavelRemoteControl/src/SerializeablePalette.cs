@@ -48,7 +48,7 @@ namespace Melvavel.RemoteControl
 
 		#endregion
 
-		#region str_RemoteControl.Color
+		#region Colors
 
 		/// <summary>
 		/// Builds a new Color array on every get, so changing the returned array leaves the stored
